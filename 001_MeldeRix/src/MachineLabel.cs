@@ -1,0 +1,59 @@
+namespace MeldeRix;
+
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+public abstract partial class MachineLabel : IMachineLabel, IDisposable
+{
+	private readonly RenderingPipelineAccessHandle m_pipelineAccess;
+
+	private readonly LabelTable m_table;
+
+	private readonly LabelConnector m_connector;
+
+	private System.Collections.Generic.IEnumerable<MachineLabelRefPoint> m_refPoints;
+
+	public abstract string GetText(int row, int column);
+
+	[HandleProcessCorruptedStateExceptions]
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			// Nested finally blocks dispose every member even if an earlier step throws. The order
+			// is connector, then table, then pipeline access last.
+			try
+			{
+				ReleaseManagedResources();
+			}
+			finally
+			{
+				try
+				{
+					((IDisposable)m_connector).Dispose();
+				}
+				finally
+				{
+					try
+					{
+						((IDisposable)m_table).Dispose();
+					}
+					finally
+					{
+						((IDisposable)m_pipelineAccess).Dispose();
+					}
+				}
+			}
+			return;
+		}
+		// Reached only when disposing is false. The managed members are left untouched here.
+		ReleaseNativeResources();
+	}
+
+	public void Dispose()
+	{
+		Dispose(disposing: true);
+		GC.SuppressFinalize(this);
+	}
+}

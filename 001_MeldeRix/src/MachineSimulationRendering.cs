@@ -1,0 +1,160 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using MeldeRix.Util;
+using mwCNCSimMiscHelpers;
+using mwCNCSimSmartMeasure;
+using mwCNCSimToolPath;
+using mwCNCSimVisualization;
+using mwCNCSimVisualization.Rendering;
+using mwEntities;
+using mwManagedUtil;
+
+namespace MeldeRix
+{
+	public partial class MachineSimulationRendering : SimulationRendering, ISmartMeasureProvider
+	{
+		private TransformationMatrixManaged m_additionalGeometriesTransform;
+		private TransformationMatrixManaged m_toolpathTransform;
+		private TransformationMatrixManaged m_cachedToolTransform;
+		private TransformationMatrixManaged m_cachedStockTransform;
+		private MachineSimulation m_simulation;
+		private LinkedList<RenderableNode> m_renderableNodes;
+		private BackPlotter m_backplotter;
+		private ToolpathRendering m_toolpathComponent;
+		private SectionPlaneRendering m_sectionPlaneComponent;
+		private WireframeRendering m_wireframeComponent;
+		private bool isFirstDraw;
+		private bool m_updateVisualsRequired;
+		private bool m_viewModelSynchronized;
+		private object m_nodesLock;
+		private readonly MachineViewModel m_viewModel;
+		private readonly EngineListener m_engineListener;
+		private unsafe misc.StorageBlock09* m_exceptionHandler;
+		private unsafe misc.StorageBlock20* m_invalidator;
+		private readonly TreeSyncCallbackHandle m_treeSyncCallback;
+		private unsafe misc.StorageBlock14* m_invokeHandler;
+		private readonly RenderingPipelineAccessHandle m_renderingPipelineAccess;
+		private unsafe OpenGLContextState* m_pOpenGLContextState;
+		private IMachineDisplayAttributes m_machineRenderAdapter;
+		private SmartMeasureRenderingComponent m_smartMeasureRenderingComponent;
+		private CNCSimSmartMeasureAccess m_smartMeasureAccess;
+
+		/// <summary>
+		/// Builds a new one-element list on every read, so callers may alter the result without
+		/// touching the renderer's own reference.
+		/// </summary>
+		public override IEnumerable<BackPlotter> BackPlotters
+		{
+			get {
+				List<BackPlotter> result = new List<BackPlotter>(1);
+				result.Add(m_backplotter);
+				return result;
+			}
+		}
+
+		protected override BoundingBoxf GetSimulationBoundingBox(SimulationBoundingBoxType bboxType)
+		{
+			return m_simulation.GetBoundingBox(bboxType);
+		}
+
+		protected override BoundingBoxf GetWireframeBoundingBox(bool visibleOnly)
+		{
+			// Only the two corners are transformed, so under a rotation the result is not the box
+			// of the transformed geometry, just the box spanned by the moved corners.
+			BoundingBoxf bb = base.GetWireframeBoundingBox(visibleOnly);
+			// A null transform means the wireframe is drawn untransformed, so the base box is
+			// returned as is.
+			if (bb != null && m_additionalGeometriesTransform != null)
+			{
+				bb.LowerLeft.TransformPoint(m_additionalGeometriesTransform);
+				bb.UpperRight.TransformPoint(m_additionalGeometriesTransform);
+			}
+			return bb;
+		}
+
+		protected override BoundingBoxf GetToolpathBoundingBox(bool visibleOnly)
+		{
+			BoundingBoxf bb = base.GetToolpathBoundingBox(visibleOnly);
+			if (bb != null)
+			{
+				// Unlike the wireframe case, the transform is not checked for null here.
+				bb.LowerLeft.TransformPoint(m_toolpathTransform);
+				bb.UpperRight.TransformPoint(m_toolpathTransform);
+			}
+			return bb;
+		}
+
+		private unsafe void InvokeHandler_BeginInvoke(mwCNCSimVisualization.mwMachineTreeViewModel* treeViewModel, misc.StorageBlock13* actionHandler)
+		{
+			// Runs the native action on the simulation thread, or directly when already on it, so
+			// tree view updates stay on that thread.
+			InvokeActionHelper helper = new InvokeActionHelper(actionHandler, m_simulation);
+			m_simulation.SimulationThreadDispatcher.InvokeIfRequired(helper.Run);
+		}
+
+		/// <summary>
+		/// Lets corrupted-state exceptions from native teardown reach the finally chain instead of
+		/// bypassing it.
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
+		protected override void Dispose(bool disposing)
+		{
+			// Each release sits in its own finally, so a throw in one step still runs every later
+			// step: managed resources, base, pipeline access, tree sync, engine listener, then
+			// view model last.
+			if (disposing)
+			{
+				try
+				{
+					ReleaseManagedResources();
+				}
+				finally
+				{
+					try
+					{
+						base.Dispose(true);
+					}
+					finally
+					{
+						try
+						{
+							m_renderingPipelineAccess.Dispose();
+						}
+						finally
+						{
+							try
+							{
+								m_treeSyncCallback.Dispose();
+							}
+							finally
+							{
+								try
+								{
+									m_engineListener.Dispose();
+								}
+								finally
+								{
+									m_viewModel.Dispose();
+								}
+							}
+						}
+					}
+				}
+			}
+			else
+			{
+				// On the finalizer path only native resources are released, because managed
+				// members may already be finalized.
+				try
+				{
+					ReleaseNativeResources();
+				}
+				finally
+				{
+					base.Dispose(false);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using mwManagedUtil;
+
+namespace MeldeRix
+{
+    public class ManagedFactory
+    {
+        private ManagedFactory() { }
+    }
+}

@@ -1,0 +1,11 @@
+using MeldeRix;
+
+namespace MeldeRix
+{
+    public class MeshHelper
+    {
+        public MeshHelper()
+        {
+        }
+    }
+}

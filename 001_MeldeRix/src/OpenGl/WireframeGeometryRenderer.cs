@@ -1,0 +1,113 @@
+using System;
+using System.Drawing;
+
+namespace MeldeRix.OpenGl
+{
+    /// <summary>
+    /// [INTERNAL] This class provides rendering methods for wireframe geometries. It uses compiled opengl display lists.
+    /// </summary>
+    public partial class WireframeGeometryRenderer : MeldeRix.Graphics.Renderer
+    {
+        ISimStreamParameterAdapter paramAdapter;
+        // wireframe geometries
+        WireframeGeometry geometry;
+
+        // the opengl display list
+        int glList = 0;
+
+        /// <summary>
+        /// [INTERNAL] Initializes an instance of WireframeGeometryRenderer.
+        /// </summary>
+        public WireframeGeometryRenderer(WireframeGeometry wireframeGeometries, ISimStreamParameterAdapter paramAdapter)
+        {
+            this.paramAdapter = paramAdapter;
+            this.geometry = wireframeGeometries;
+            this.glList = 0;
+
+            // trigger UpdateContext when collection changes
+            try
+            {
+                wireframeGeometries.CollectionChanged += OnCollectionChanged;
+            }
+            catch (Exception)
+            {
+                this.Dispose();
+                throw;
+            }
+        } // WireframeGeometryRenderer
+
+        #region Update context
+
+        /// <summary>
+        /// trigger UpdateContext when the collection changes
+        /// </summary>
+        void OnCollectionChanged(object sender, EventArgs args)
+        {
+            TriggerUpdateContext();
+        }
+
+        #endregion
+
+        #region Core
+
+        protected override void InternalDoRendering()
+        {
+            if (geometry != null)
+            {
+                Kernel.glPushAttrib(0x000FFFFF);
+			    Kernel.glDisable((int)0x0B50);//GL_LIGHTING);
+			    Kernel.glDisable((int)0x0B57);//GL_COLOR_MATERIAL);
+			    
+			    if (CanChangeState)
+			    {
+				    Color cl = geometry.Color;
+				    Kernel.glColor3ub(cl.R,cl.G,cl.B);
+			    }
+			    Kernel.BeginLineDrawing();
+                double width = paramAdapter.GetLineWidthScale();
+			    Kernel.glPointSize((float)((float)geometry.Width * width));
+			    width = paramAdapter.GetLineWidthScale();
+                Kernel.glLineWidth((float)((float)geometry.Width * width));
+			    
+			    int l = this.glList;
+			    if (l != 0)
+			    {
+				    Kernel.glCallList((uint)l);
+			    }
+			    else
+			    {
+				    DrawUsingGlVertex();
+			    }
+			    
+			    Kernel.EndLineDrawing();
+			    Kernel.glPopAttrib ();
+            }
+        }
+
+        /// <summary>
+        /// nothing to do here
+        /// </summary>
+        protected override void InternalPreprocessObject()
+        {
+
+        }
+
+
+        protected override void InternalFreeResources()
+        {
+            ref int glList = ref this.glList;
+            int l = glList;
+            if (l != 0)
+            {
+                Kernel.glDeleteLists((uint)l, 1);
+                glList = 0;
+            }
+        }
+
+        protected override void InternalDispose()
+        {
+        }
+
+        #endregion
+    }
+}

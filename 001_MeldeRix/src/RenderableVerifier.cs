@@ -1,0 +1,72 @@
+namespace MeldeRix
+{
+    using MeldeRix.Rendering;
+    using System.Drawing.Imaging;
+    using System.Linq;
+
+    /// <summary>
+    /// This class visualizes the verifier in its current state.
+    /// </summary>
+    public class RenderableVerifier : RenderableItem
+    {
+        private LatheComponents aStockComponent;
+        private Vectorf centerPoint;
+        //the actual verifier
+        private WelrivikVerification verifier;
+        private bool wasDrawAlreadyCalled;
+
+        SectionPlaneDefinition cachedPrimarySectionPlane = null;
+        SectionPlaneDefinition cachedSecondarySectionPlane = null;
+
+        
+        /// <summary>
+        /// IMPORTNT. OVERWRITTEN!
+        /// </summary>
+        public override ComponentVisibility GetVisibility()
+        {
+            return rendering.m_paramAdapter.GetStockVis();
+        } // GetVisibility
+
+        private TransformationMatrixManaged GetPosition()
+        {
+            if (SimulationPosition == null)
+                return ManagedConverters.Cast(dataProvider.DefaultStockPosition);
+            else
+            {
+                SimulationPosition position = this.SimulationPosition;
+                VerifyMove move = VerifyMoveUtil.GetMove(dataProvider.VerifyOperations, position);
+                return move.MachinePosition[aStockComponent];
+            }
+        } // GetPosition
+
+        #region private stuff
+
+        PickableVerifier pickableVerifier;
+        private PickableLabelHandler pickingObjectVerifierLabel;
+
+        private IVerifyLabelHandler m_labelHandler;
+
+        #endregion
+
+
+
+        /// <summary>
+        /// Returns a Mesh Renderer for the stock node that matches the stock component
+        /// of this verifier.
+        /// </summary>
+        MeshRenderer GetFallbackMeshRenderer()
+        {
+            KinematicNode node = null;
+            foreach (KinematicNode n in dataProvider.Kinematics.Items)
+            {
+                if (n.IsStock && n.comp == aStockComponent)
+                {
+                    node = n;
+                    break;
+                }
+            }
+
+            return rendering.GetMeshRenderer(node);
+        } // GetFallbackMeshRenderer
+    }
+}

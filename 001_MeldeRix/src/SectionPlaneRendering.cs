@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics.CodeAnalysis;
+using MeldeRix.Util;
+
+namespace MeldeRix
+{
+    /// <summary>
+    /// Keeps one pair of pickable section planes and one plane size per stock id, refreshed from
+    /// the simulation's stocks.
+    /// </summary>
+    public class SectionPlaneRendering : RenderingComponent
+    {
+        /// <summary>
+        /// Keyed by stock id; First is the primary plane, Second the secondary one, and entries are
+        /// never removed once created.
+        /// </summary>
+        private Dictionary<int, Pair<PickableSectionPlane, PickableSectionPlane>> m_sectionPlanePickObjects;
+        /// <summary>
+        /// Plane edge length per stock, taken from the stock mesh's bounding-box diagonal so the
+        /// quad always spans the whole stock.
+        /// </summary>
+        private Dictionary<int, float> m_planeSizes;
+        private Simulation m_simulation;
+        private BoundingBoxf m_cachedStockBoundingBox;
+
+        public SectionPlaneRendering(DataProvider data, Simulation simulation, ISimStreamParameterAdapter @params, IRendering mainRender)
+            : base(data, @params, mainRender)
+        {
+            m_sectionPlanePickObjects = new Dictionary<int, Pair<PickableSectionPlane, PickableSectionPlane>>();
+            m_planeSizes = new Dictionary<int, float>();
+            m_simulation = simulation;
+        }
+
+        private void DrawSectionPlane(PickableSectionPlane pickingIdentifier, float size)
+        {
+            // Only vectorf5 and vectorf6 start as null; the others are assigned on every path that
+            // uses them.
+            Vectorf vectorf, vectorf2, vectorf3, vectorf4, vectorf5, vectorf6 = null;
+
+            // Half the size, because the corners are placed at plus or minus this distance from
+            // the plane point along both in-plane axes, e.g. size 100 gives a 100 by 100 quad.
+            size = size * 0.5f;
+            SectionPlaneDefinition sectionPlaneDefinition = pickingIdentifier.Definition;
+            // A missing or disabled definition draws nothing and leaves GL state untouched.
+            if (sectionPlaneDefinition != null && sectionPlaneDefinition.Enabled)
+            {
+                vectorf = sectionPlaneDefinition.NormalDirection.Normalized();
+                vectorf5 = new Vectorf(0f, 0f, 0f);
+                vectorf6 = new Vectorf(0f, 0f, 0f);
+                // Cosine of the angle between the plane normal and Z; near 1 in magnitude means
+                // the normal is almost parallel to Z.
+                float num = vectorf * Vectorf.UnitZ;
+                // Crossing a normal with a nearly parallel axis gives a near-zero vector that
+                // cannot be normalized, so X is used instead when the normal lies within about 0.8
+                // degrees of Z.
+                if (1.0 - Math.Abs((double)num) < 1E-04f)
+                {
+                    vectorf6 = (vectorf % Vectorf.UnitX).Normalized();
+                }
+                else
+                {
+                    vectorf6 = (vectorf % Vectorf.UnitZ).Normalized();
+                }
+                // Second in-plane axis; it is already unit length because vectorf and vectorf6 are
+                // unit length and perpendicular.
+                vectorf5 = vectorf % vectorf6;
+                //translate plane with shift
+                Vectorf shiftVector = vectorf * sectionPlaneDefinition.Shift;
+                //find point on plane
+                vectorf4 = null;
+                // Writes the point on the plane, moved along the normal by Shift, into vectorf4;
+                // all four corners are offset from it.
+                MeldeRix.Util.MathUtil.pbase_Plane(new Vectorf(), vectorf, shiftVector, out vectorf4);
+                //define face plane
+                float num2 = -size;
+                // The four corners are at (-,-), (+,-), (+,+), (-,+) along (vectorf6, vectorf5),
+                // so they run round the quad in order.
+                Vectorf vectorf7 = vectorf5 * num2;
+                vectorf2 = (vectorf6 * num2 + vectorf7 + vectorf4);
+                Vectorf o = vectorf4;
+                Vectorf vectorf8 = vectorf5 * num2;
+                Vectorf vectorf11 = (vectorf6 * size + vectorf8 + o);
+                Vectorf o2 = vectorf4;
+                Vectorf vectorf9 = vectorf5 * size;
+                vectorf3 = (vectorf6 * size + vectorf9 + o2);
+                Vectorf o3 = vectorf4;
+                Vectorf vectorf10 = vectorf5 * size;
+                // vectorf5 is reused here as the fourth corner; the in-plane axis is not needed
+                // after this line.
+                vectorf5 = (vectorf6 * num2 + vectorf10 + o3);
+
+                // Saves all attribute groups so the lighting, culling, blend and depth-mask
+                // changes below are undone by glPopAttrib.
+                global::Module1.glPushAttrib(1048575u);
+                global::Module1.glColorMaterial(1032u, 5634u);
+                global::Module1.glDisable(2896u);
+                global::Module1.glEnable(2903u);
+                // Culling is turned off so the plane shows from both sides.
+                global::Module1.glDisable(2884u);
+                // In a picking pass the plane is drawn in its pick colour, opaque and writing
+                // depth; otherwise it is drawn as a grey, 20% opaque overlay that does not write
+                // depth, so it does not hide what lies behind it.
+                if (!MainRendering.UpdatePickingColorIfRequired(pickingIdentifier))
+                {
+                    global::Module1.glBlendFunc(770u, 771u);
+                    global::Module1.glEnable(3042u);
+                    global::Module1.glDepthMask((byte)0);
+                    global::Module1.glColor4f(0.5f, 0.5f, 0.5f, 0.2f);
+                }
+
+                global::Module1.glBegin(7u);
+                global::Module1.glNormal3f(vectorf.X, vectorf.Y, vectorf.Z);
+                global::Module1.glVertex3f(vectorf2.X, vectorf2.Y, vectorf2.Z);
+                global::Module1.glVertex3f(vectorf11.X, vectorf11.Y, vectorf11.Z);
+                global::Module1.glVertex3f(vectorf3.X, vectorf3.Y, vectorf3.Z);
+                global::Module1.glVertex3f(vectorf5.X, vectorf5.Y, vectorf5.Z);
+                global::Module1.glEnd();
+                global::Module1.glDisable(3042u);
+                //draw outline
+                global::Module1.glLineWidth(SimulationParameters.GetLineWidthScale());
+                // The outline repeats the first corner to close the loop.
+                global::Module1.glBegin(3u);
+                global::Module1.glVertex3f(vectorf2.X, vectorf2.Y, vectorf2.Z);
+                global::Module1.glVertex3f(vectorf11.X, vectorf11.Y, vectorf11.Z);
+                global::Module1.glVertex3f(vectorf3.X, vectorf3.Y, vectorf3.Z);
+                global::Module1.glVertex3f(vectorf5.X, vectorf5.Y, vectorf5.Z);
+                global::Module1.glVertex3f(vectorf2.X, vectorf2.Y, vectorf2.Z);
+                global::Module1.glEnd();
+                global::Module1.glPopAttrib();
+            }
+        }
+
+        /// <summary>
+        /// Runs for every stock on each call; pick objects are created once and their definitions
+        /// are refreshed every time, so changes to the parameters take effect.
+        /// </summary>
+        private void UpdatePickingObjects()
+        {
+            foreach (KeyValuePair<int, Stock> current in m_simulation.Stocks)
+            {
+                if (!m_sectionPlanePickObjects.ContainsKey(current.Key))
+                {
+                    Pair<PickableSectionPlane, PickableSectionPlane> pair = new Pair<PickableSectionPlane, PickableSectionPlane>(new PickableSectionPlane(), new PickableSectionPlane());
+                    pair.First.StockId = current.Key;
+                    pair.First.IsPrimary = true;
+                    pair.Second.StockId = current.Key;
+                    pair.Second.IsPrimary = false;
+                    m_sectionPlanePickObjects[current.Key] = pair;
+                }
+                Pair<SectionPlaneDefinition, SectionPlaneDefinition> sectionPlanes = SimulationParameters.GetSectionPlanes(current.Key);
+                SectionPlaneDefinition first = sectionPlanes.First;
+                m_sectionPlanePickObjects[current.Key].First.Definition = first;
+                SectionPlaneDefinition second = sectionPlanes.Second;
+                m_sectionPlanePickObjects[current.Key].Second.Definition = second;
+
+                // A size is measured only once per non-empty stock and dropped when the stock
+                // becomes empty, so it is measured again after the stock is refilled.
+                if (!m_planeSizes.ContainsKey(current.Key) && !current.Value.IsEmpty)
+                {
+                    Meshf mesh = null;
+
+                    if (SimulationData.IOFFlavour)
+                    {
+                        // Only tries the lock; if another thread holds it, no size is stored and
+                        // the next call tries again.
+                        using (AutoCriticalSectionTry autoCriticalSectionTry = new AutoCriticalSectionTry(m_simulation.GetCriticalSection()))
+                        {
+                            if (autoCriticalSectionTry.AcquiredLock())
+                            {
+                                mesh = current.Value.GetMesh(0.0f);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        mesh = SimulationData.Kinematics.Stocks[(LatheComponents)current.Key].Mesh;
+                    }
+
+                    // A null mesh leaves no size for this stock.
+                    if (mesh != null)
+                    {
+                        m_planeSizes[current.Key] = mesh.BoundingBox.Diagonal;
+                    }
+                }
+                else if (m_planeSizes.ContainsKey(current.Key) && current.Value.IsEmpty)
+                {
+                    m_planeSizes.Remove(current.Key);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,98 @@
+namespace MeldeRix
+{
+    using MeldeRix.Rendering;
+    using OpenTK;
+    using OpenTK.Graphics.OpenGL;
+    using System;
+    using System.Drawing.Imaging;
+    using System.Runtime.ExceptionServices;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// This class should wrap access to the shader-based renderer to keep tight rendering code ...
+    /// </summary>
+    public partial class ShaderRendererIntegration : IDisposable
+    {
+        #region Private Fields
+        private int m_lastWidth;
+        private int m_lastHeight;
+        private bool m_isInitialized;
+        private Matrix4 m_oldViewMatrix;
+        private unsafe CachingAbstractRenderer* m_cachingAbstractRenderer;
+        private WelrivikVerification m_verifier;
+        private MutexWrapper m_mutex;
+        private unsafe MyColoredShaderRendererObject* m_shaderRendererObject;
+        private unsafe VerifierUtil.mwShaderRenderer.ObjectVerifier* m_shaderRendererObjectVerifier;
+        private unsafe VerifierUtil.mwShaderRenderer.Scene* m_shaderRendererScene;
+        private unsafe VerifierUtil.mwShaderRenderer.View* m_shaderRendererView;
+        private unsafe VerifierUtil.mwShaderRenderer.MaterialDeferredPass_Common* m_shaderRendererMaterialDeferredPass;
+        private unsafe VerifierUtil.mwShaderRenderer.MaterialDeferredPass_Common* m_pickingShaderRendererMaterialDeferredPass;
+        private unsafe MyFunctor* m_myFunctor;
+        private unsafe VerifierUtil.mwShaderRenderer.AntiAliasing* m_shaderAntiAliasing;
+        private unsafe VerifierUtil.mwShaderRenderer.Component_EdgeSilhouettes* m_edgeSilhouettes;
+        private unsafe NativeLayouts.LightCollection* m_lights;
+        private unsafe VerifierUtil.mwShaderRenderer.Component_ScreenSpaceAmbientOcclusion* m_rendererComponentScreenSpaceAmbientOcclusion;
+        #endregion
+
+        #region Private Methods
+        void ReleaseUnmanagedResources()
+        {
+            ReleaseUnmanagedResourcesImpl();
+        }
+        #endregion
+
+        #region Public Methods
+        public unsafe CachingAbstractRenderer* GetCachingAbstractRenderer()
+        {
+            return m_cachingAbstractRenderer;
+        }
+
+        bool IsUpdateProjectionRequired(bool hasResized)
+        {
+            if (!hasResized)
+            {
+                Matrix4 viewMatrix = GetViewMatrix();
+                if (m_oldViewMatrix == viewMatrix)
+                    return false;
+            }
+
+            return true;
+        }
+
+        private Matrix4 GetViewMatrix()
+        {
+            Matrix4 viewMatrix = new Matrix4();
+            GL.GetFloat(GetPName.ModelviewMatrix, out viewMatrix);
+            return viewMatrix;
+        }
+
+        Matrix4 GetProjectionMatrix()
+        {
+            Matrix4 projectionMatrix = new Matrix4();
+            GL.GetFloat(GetPName.ProjectionMatrix, out projectionMatrix);
+            return projectionMatrix;
+        }
+        #endregion
+
+        #region Dispose Pattern
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                ReleaseUnmanagedResources();
+            }
+            else
+            {
+                ReleaseUnmanagedResources();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+        #endregion
+    }
+}
