@@ -1,6 +1,3 @@
-using mwCNCSimUtils;
-using mwEntities;
-using mwManagedUtil;
 using System;
 namespace MeldeRix
 {

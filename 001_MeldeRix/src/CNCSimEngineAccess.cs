@@ -39,6 +39,14 @@ namespace MeldeRix
         CNCSimSmartMeasureAccess m_smartMeasureAccess;
 
         /// <summary>
+        /// No smart measure label handler is kept here, so this is null.
+        /// </summary>
+        public ISmartMeasureLabelHandler SmartMeasureLabelHandler
+        {
+            get { return null; }
+        }
+
+        /// <summary>
         /// Releases the smart-measure, toolpath, backplotter and node components, then detaches the
         /// event handlers from the simulation.
         /// </summary>

@@ -1,13 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.ExceptionServices;
-using MeldeRix.Entities;
-using MeldeRix.IO;
-using MeldeRix.Math;
 using MeldeRix.Util;
 
-
-using PCless;
 
 namespace MeldeRix
 {
@@ -111,12 +106,12 @@ namespace MeldeRix
 		static readonly string idWorkpieceRight = "Right Workpiece";
 
 		/// <summary>
-		/// Spindle 1 maps to the left workpiece id, and every other component maps to the right
-		/// one.
+		/// The left stock maps to the left workpiece id, and every other component maps to the
+		/// right one.
 		/// </summary>
 		static string idWorkpiece(LatheComponents comp)
 		{
-			if (comp == LatheComponents.LC_Spindle1)
+			if (comp == LatheComponents.LEFT_STOCK)
 				return idWorkpieceLeft;
 			else
 				return idWorkpieceRight;

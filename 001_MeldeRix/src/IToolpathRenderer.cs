@@ -1,7 +1,6 @@
 using MeldeRix.Util;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using VGL.ColoredShading;
 using VerifierUtil;
 
 namespace MeldeRix

@@ -1,4 +1,3 @@
-using pair;
 using System.Drawing;
 
 namespace MeldeRix

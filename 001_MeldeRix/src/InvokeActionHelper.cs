@@ -23,5 +23,18 @@ namespace MeldeRix
     /// The simulation this helper belongs to.
     /// </summary>
     private Simulation m_simulation;
+
+    public InvokeActionHelper(misc.StorageBlock13* nativeAction, Simulation simulation)
+    {
+      m_nativeAction = nativeAction;
+      m_simulation = simulation;
+    }
+
+    /// <summary>
+    /// Runs the native action; the engine stand-in has no action to run.
+    /// </summary>
+    public void Run()
+    {
+    }
   }
 }

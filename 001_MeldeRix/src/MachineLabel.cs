@@ -16,6 +16,28 @@ public abstract partial class MachineLabel : IMachineLabel, IDisposable
 
 	public abstract string GetText(int row, int column);
 
+	/// <summary>
+	/// Disposes the reference points and drops them.
+	/// </summary>
+	private void ReleaseManagedResources()
+	{
+		if (m_refPoints != null)
+		{
+			foreach (MachineLabelRefPoint refPoint in m_refPoints)
+			{
+				refPoint?.Dispose();
+			}
+		}
+		m_refPoints = null;
+	}
+
+	/// <summary>
+	/// The label holds no native memory of its own, so there is nothing to release.
+	/// </summary>
+	private void ReleaseNativeResources()
+	{
+	}
+
 	[HandleProcessCorruptedStateExceptions]
 	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Runtime.ExceptionServices;
 
-using MEv = MachineEntities.View;
 using Box3f = MeldeRix.Geometry.Euclidean.Box3d<float>;
 using MeldeRix.Geometry.Euclidean;
 using MeldeRix.Util;

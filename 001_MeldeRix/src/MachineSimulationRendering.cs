@@ -2,13 +2,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using MeldeRix.Util;
-using mwCNCSimMiscHelpers;
-using mwCNCSimSmartMeasure;
-using mwCNCSimToolPath;
 using mwCNCSimVisualization;
-using mwCNCSimVisualization.Rendering;
-using mwEntities;
-using mwManagedUtil;
 
 namespace MeldeRix
 {
@@ -39,6 +33,14 @@ namespace MeldeRix
 		private IMachineDisplayAttributes m_machineRenderAdapter;
 		private SmartMeasureRenderingComponent m_smartMeasureRenderingComponent;
 		private CNCSimSmartMeasureAccess m_smartMeasureAccess;
+
+		/// <summary>
+		/// No smart measure label handler is kept here, so this is null.
+		/// </summary>
+		public ISmartMeasureLabelHandler SmartMeasureLabelHandler
+		{
+			get { return null; }
+		}
 
 		/// <summary>
 		/// Builds a new one-element list on every read, so callers may alter the result without
@@ -91,6 +93,69 @@ namespace MeldeRix
 			// tree view updates stay on that thread.
 			InvokeActionHelper helper = new InvokeActionHelper(actionHandler, m_simulation);
 			m_simulation.SimulationThreadDispatcher.InvokeIfRequired(helper.Run);
+		}
+
+		/// <summary>
+		/// Releases the smart measure, backplotter, component and node objects, then the native
+		/// resources, which are released even if a managed release throws.
+		/// </summary>
+		private void ReleaseManagedResources()
+		{
+			try
+			{
+				m_smartMeasureRenderingComponent?.Dispose();
+				m_smartMeasureRenderingComponent = null;
+				m_smartMeasureAccess?.Dispose();
+				m_smartMeasureAccess = null;
+				m_backplotter?.Dispose();
+				m_backplotter = null;
+				m_toolpathComponent?.Dispose();
+				m_sectionPlaneComponent?.Dispose();
+				m_wireframeComponent?.Dispose();
+				lock (m_nodesLock)
+				{
+					foreach (RenderableNode node in m_renderableNodes)
+					{
+						node?.Dispose();
+					}
+					m_renderableNodes.Clear();
+				}
+			}
+			finally
+			{
+				ReleaseNativeResources();
+			}
+		}
+
+		/// <summary>
+		/// Destroys and frees each native block that is set and nulls its pointer, so a second
+		/// call does nothing.
+		/// </summary>
+		private unsafe void ReleaseNativeResources()
+		{
+			if (m_exceptionHandler != null)
+			{
+				global::Module1.ahuz(m_exceptionHandler);
+				global::Module1.delete(m_exceptionHandler, 16ul);
+				m_exceptionHandler = null;
+			}
+			if (m_invalidator != null)
+			{
+				global::Module1.ahuf(m_invalidator);
+				global::Module1.delete(m_invalidator, 16ul);
+				m_invalidator = null;
+			}
+			if (m_invokeHandler != null)
+			{
+				global::Module1.ahun(m_invokeHandler);
+				global::Module1.delete(m_invokeHandler, 16ul);
+				m_invokeHandler = null;
+			}
+			if (m_pOpenGLContextState != null)
+			{
+				global::Module1.delete(m_pOpenGLContextState, 280ul);
+				m_pOpenGLContextState = null;
+			}
 		}
 
 		/// <summary>

@@ -1,5 +1,3 @@
-using mwManagedUtil;
-
 namespace MeldeRix
 {
     public class ManagedFactory

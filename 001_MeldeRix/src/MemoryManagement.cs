@@ -5,7 +5,7 @@ namespace MeldeRix
 {
     public class MemoryManagement
     {
-        private static AsyncJobQueue<Action> queue;
+        private static AsyncJobQueue<Action> queue = new AsyncJobQueue<Action>(OnProcessItem);
 
         public static void BeginFullGarbageCollection()
         {

@@ -23,6 +23,13 @@ namespace MeldeRix
 		}
 	  }
 	
+	  unsafe private void ReleaseNativeVisitor()
+	  {
+		if (m_visitor != null)
+		  global::Module1.delete(m_visitor, 24ul);
+		m_visitor = null;
+	  }
+
 	  public void Dispose()
 	  {
 		Dispose(true);

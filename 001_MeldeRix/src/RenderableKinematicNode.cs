@@ -12,6 +12,12 @@ namespace MeldeRix
     {
         private KinematicNode node;
 
+        public RenderableKinematicNode(IRendering rendering, KinematicNode node)
+            : base(rendering)
+        {
+            this.node = node;
+        }
+
         /// <summary>
         /// IMPORTNT. OVERWRITTEN!
         /// </summary>

@@ -18,6 +18,14 @@ namespace MeldeRix
         SectionPlaneDefinition cachedPrimarySectionPlane = null;
         SectionPlaneDefinition cachedSecondarySectionPlane = null;
 
+        public RenderableVerifier(IRendering rendering, WelrivikVerification verifier, LatheComponents stockComponent, IVerifyLabelHandler labelHandler)
+            : base(rendering)
+        {
+            this.verifier = verifier;
+            aStockComponent = stockComponent;
+            m_labelHandler = labelHandler;
+        }
+
         
         /// <summary>
         /// IMPORTNT. OVERWRITTEN!

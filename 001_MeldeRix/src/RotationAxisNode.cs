@@ -1,7 +1,3 @@
-using mwCNCSimUtils;
-using mwCNCSimMachine;
-using mwEntities;
-using mwManagedUtil;
 using System;
 using System.Runtime.CompilerServices;
 namespace MeldeRix

@@ -32,6 +32,23 @@ namespace MeldeRix
             m_simulation = simulation;
         }
 
+        /// <summary>
+        /// Draws the primary and the secondary plane of every stock that has a plane size.
+        /// </summary>
+        public override void Draw(List<RenderableItem> transparentItems)
+        {
+            UpdatePickingObjects();
+            foreach (KeyValuePair<int, Pair<PickableSectionPlane, PickableSectionPlane>> current in m_sectionPlanePickObjects)
+            {
+                float size;
+                if (m_planeSizes.TryGetValue(current.Key, out size))
+                {
+                    DrawSectionPlane(current.Value.First, size);
+                    DrawSectionPlane(current.Value.Second, size);
+                }
+            }
+        }
+
         private void DrawSectionPlane(PickableSectionPlane pickingIdentifier, float size)
         {
             // Only vectorf5 and vectorf6 start as null; the others are assigned on every path that

@@ -39,6 +39,34 @@ namespace MeldeRix
         {
             ReleaseUnmanagedResourcesImpl();
         }
+
+        /// <summary>
+        /// Frees every native object that is set and nulls its pointer, so a second call does
+        /// nothing.
+        /// </summary>
+        unsafe void ReleaseUnmanagedResourcesImpl()
+        {
+            Free(ref m_rendererComponentScreenSpaceAmbientOcclusion);
+            Free(ref m_lights);
+            Free(ref m_edgeSilhouettes);
+            Free(ref m_shaderAntiAliasing);
+            Free(ref m_myFunctor);
+            Free(ref m_pickingShaderRendererMaterialDeferredPass);
+            Free(ref m_shaderRendererMaterialDeferredPass);
+            Free(ref m_shaderRendererView);
+            Free(ref m_shaderRendererScene);
+            Free(ref m_shaderRendererObjectVerifier);
+            Free(ref m_shaderRendererObject);
+            Free(ref m_cachingAbstractRenderer);
+            m_isInitialized = false;
+        }
+
+        static unsafe void Free<T>(ref T* p) where T : unmanaged
+        {
+            if (p != null)
+                global::Module1.delete(p, (ulong)sizeof(T));
+            p = null;
+        }
         #endregion
 
         #region Public Methods

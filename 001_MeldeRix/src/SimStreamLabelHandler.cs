@@ -15,6 +15,16 @@ namespace MeldeRix
             ReleaseUnmanagedResourcesImpl();
         }
 
+        /// <summary>
+        /// Frees the native handler and nulls it, so a second call does nothing.
+        /// </summary>
+        unsafe void ReleaseUnmanagedResourcesImpl()
+        {
+            if (m_nativeHandler != null)
+                global::Module1.delete(m_nativeHandler, 24ul);
+            m_nativeHandler = null;
+        }
+
         public virtual VerifierSelectionMode SelectionMode
         {
             get

@@ -9,10 +9,7 @@ using System.Security;
 
 
 using MeldeRix.Graphics;
-using MeldeRix.IO;
 using MeldeRix.Util;
-
-using PCless;
 
 namespace MeldeRix
 {

@@ -10,7 +10,7 @@ namespace MeldeRix
 {
     public class SlicingToolpathRenderer : Renderer, IToolpathRenderer
     {
-        public SlicingToolpathRenderer(mw3d.entities.IOperation<mw3d.entities.IMove> operation, int opIdx, int toolColorIdx, int numMovesBeforeThis, ISimStreamParameterAdapter parameters, IPickingColorTable pickingColorTable, Optional<ArmOrTurretAxisGroup> armOrTurretAxisGroup)
+        public SlicingToolpathRenderer(IOperation<IMove> operation, int opIdx, int toolColorIdx, int numMovesBeforeThis, ISimStreamParameterAdapter parameters, IPickingColorTable pickingColorTable, Optional<ArmOrTurretAxisGroup> armOrTurretAxisGroup)
         {
             m_pickingColorTable = pickingColorTable;
             m_opIdx = opIdx;
@@ -92,11 +92,18 @@ namespace MeldeRix
             return m_boundingBoxCache.GetValueOrDefault();
         }
 
+        /// <summary>
+        /// The slices keep points, not geometries, so no section view is added.
+        /// </summary>
+        public void GetToolpathSection(ICollection<Geometry3dView> collection)
+        {
+        }
+
         private ObjectCache<BoundingBoxf, System.Tuple<int, int, bool>> m_boundingBoxCache = new ObjectCache<BoundingBoxf, System.Tuple<int, int, bool>>();
 
         public IPickingColorTable PickingColorTable { get { return m_pickingColorTable; } }
 
-        public mw3d.entities.IOperation<mw3d.entities.IMove> Operation { get { return m_operation; } }
+        public IOperation<IMove> Operation { get { return m_operation; } }
 
         public int OperationIndex { get { return m_opIdx; } }
 
@@ -293,7 +300,7 @@ namespace MeldeRix
 
         private readonly IPickingColorTable m_pickingColorTable = null;
         private readonly int m_opIdx = -1;
-        private readonly mw3d.entities.IOperation<mw3d.entities.IMove> m_operation = null;
+        private readonly IOperation<IMove> m_operation = null;
         private readonly List<ToolpathSliceRenderer> m_slices = null;
         private object m_slicesLock = null;
         private readonly int m_toolColorIdx = -1;

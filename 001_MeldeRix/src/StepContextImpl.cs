@@ -1,4 +1,3 @@
-using Eventing;
 using MeldeRix.Util;
 using System;
 using System.Collections.Generic;
@@ -205,7 +204,7 @@ namespace MeldeRix
             StringBuilder builder = new StringBuilder();
             foreach (var pair in pairs)
             {
-                builder.AppendFormat("({0}, {1})", pair.first, pair.second);
+                builder.AppendFormat("({0}, {1})", pair.First, pair.Second);
             }
             return builder.ToString();
         }

@@ -1,7 +1,7 @@
 namespace MeldeRix
 {
     /// <summary>
-    /// Holds only the verifier; it overrides no drawing.
+    /// Holds only the verifier; its Draw draws nothing.
     /// </summary>
     public class StockCompareStlMeshRendering : RenderingComponent
     {
@@ -11,6 +11,10 @@ namespace MeldeRix
             : base(data, @params, mainRendering)
         {
             m_verify = verify;
+        }
+
+        public override void Draw(System.Collections.Generic.List<RenderableItem> transparentItems)
+        {
         }
     }
 }

@@ -14,6 +14,17 @@ namespace MeldeRix
         Dictionary<ManagedTool, MeshRenderer> shafts;
         Dictionary<ManagedTool, MeshRenderer> flutes;
 
+        /// <summary>
+        /// Drops the mesh renderers of all tools.
+        /// </summary>
+        private void UnInit()
+        {
+            holders?.Clear();
+            arbors?.Clear();
+            shafts?.Clear();
+            flutes?.Clear();
+        }
+
         private void releaseManagedResources()
         {
             UnInit();

@@ -26,7 +26,7 @@ namespace MeldeRix
                     Optional<ToolWithMetaData> tool2 = item.Tool;
                     IRendering mainRendering = MainRendering;
                     RenderableItem items = RenderableItemFactory.CreateRenderableTool(tool2.Value, mainRendering);
-                    RenderItems(items, transparentItems);
+                    RenderItem(items, transparentItems);
                 }
             }
         }

@@ -1,7 +1,3 @@
-using mwCNCSimUtils;
-using mwCNCSimMachine;
-using mwEntities;
-using mwManagedUtil;
 using MeldeRix.Util;
 using System;
 namespace MeldeRix

@@ -1,4 +1,3 @@
-using Eventing;
 using Matrix4d = OpenTK.Matrix4d;
 using System.Collections.Generic;
 using MeldeRix.Util;
@@ -47,7 +46,44 @@ namespace MeldeRix
         SmartMeasureRenderingComponent m_smartMeasureRenderingComponent;
         StandaloneSmartMeasureAccess m_smartMeasureAccess;
         bool m_requiresSmartMeasure;
+
+        /// <summary>
+        /// No smart measure label handler is kept here, so this is null.
+        /// </summary>
+        public ISmartMeasureLabelHandler SmartMeasureLabelHandler
+        {
+            get { return null; }
+        }
+
+        void DeleteSmartMeasure()
+        {
+            m_smartMeasureRenderingComponent.Dispose();
+            m_smartMeasureRenderingComponent = null;
+            m_smartMeasureAccess = null;
+        }
         #endregion // SmartMeasure
+
+        /// <summary>
+        /// The smart measure refers to the stock being reset, so it is deleted first.
+        /// </summary>
+        void Simulation_BeforeResetSimulation(object sender, System.EventArgs args)
+        {
+            lock (this.m_smartMeasureInstanceLock)
+            {
+                if (m_smartMeasureRenderingComponent != null)
+                    DeleteSmartMeasure();
+            }
+        }
+
+        /// <summary>
+        /// The cached position and rotation belong to the simulation before the reset.
+        /// </summary>
+        void Simulation_AfterResetSimulation(object sender, System.EventArgs args)
+        {
+            m_previousSimulationPosition = null;
+            m_cachedRotationMatrix = null;
+        }
+
         Optional<int> m_prevVisibilityHash = new Optional<int>();
 
         #region Clean Up

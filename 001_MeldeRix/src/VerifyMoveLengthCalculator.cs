@@ -2,8 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Runtime.ExceptionServices;
 
-using VerifierEntities;
-
 namespace MeldeRix
 {
     public partial class VerifyMoveLengthCalculator : AsyncOperationWalker<VerifyOperation, VerifyMove>, IVerifyMoveLengthCalculator

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
-using mwCNCSimStreams;
-using mwEntities;
 
 namespace MeldeRix
 {
@@ -16,7 +14,7 @@ namespace MeldeRix
         /// </summary>
         int moveId;
 
-        public WelrivikDataStreamAtfLogger(TextWriter stream)
+        public WelrivikDataStreamAtfLogger(TextWriter stream) : base(stream)
         {
             writer = stream;
             moveId = 0;
@@ -28,7 +26,7 @@ namespace MeldeRix
             writer.Close();
         }
 
-        public override void StartSession(BasicEnums.Unit localUnit, UbvsStartupInfo startupInfo)
+        public override void StartSession(Unit localUnit, UbvsStartupInfo startupInfo)
         {
             this.Log(MethodBase.GetCurrentMethod());
         }

@@ -22,6 +22,12 @@ namespace MeldeRix
     SmartMeasureCurve,
     SmartMeasurePoint,
     SmartMeasureAngular,
-    DefaultSelectionMode
+    DefaultSelectionMode,
+    Machine_viewport,
+    Containing_group,
+    Select_component,
+    Contained_objects,
+    Machine_tree,
+    Ignore_Group
   };
 }

@@ -1,4 +1,3 @@
-using mwCNCSimUtils;
 namespace MeldeRix
 {
     public class WelrivikUbvsSelectionModeConverter

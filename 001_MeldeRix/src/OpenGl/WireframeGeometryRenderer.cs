@@ -85,6 +85,22 @@ namespace MeldeRix.OpenGl
         }
 
         /// <summary>
+        /// draws every polyline as a line strip through its points
+        /// </summary>
+        void DrawUsingGlVertex()
+        {
+            foreach (System.Collections.Generic.List<Vectorf> polyLine in geometry.PolyLines)
+            {
+                global::Module1.glBegin(3u);
+                foreach (Vectorf p in polyLine)
+                {
+                    global::Module1.glVertex3f(p.X, p.Y, p.Z);
+                }
+                global::Module1.glEnd();
+            }
+        }
+
+        /// <summary>
         /// nothing to do here
         /// </summary>
         protected override void InternalPreprocessObject()

@@ -1,0 +1,9 @@
+namespace MeldeRix
+{
+    /// <summary>
+    /// Handles the labels of a view.
+    /// </summary>
+    public interface ILabelHandler
+    {
+    }
+}

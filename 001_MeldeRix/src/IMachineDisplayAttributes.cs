@@ -1,0 +1,9 @@
+namespace MeldeRix
+{
+    /// <summary>
+    /// Display attributes of the machine.
+    /// </summary>
+    public interface IMachineDisplayAttributes
+    {
+    }
+}

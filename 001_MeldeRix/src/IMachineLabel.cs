@@ -1,0 +1,9 @@
+namespace MeldeRix
+{
+    /// <summary>
+    /// A label of the machine.
+    /// </summary>
+    public interface IMachineLabel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace MeldeRix
+{
+    /// <summary>
+    /// Handles the labels of the machine.
+    /// </summary>
+    public interface IMachineLabelHandler
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace MeldeRix
+{
+    /// <summary>
+    /// Display attributes of a machine tree node.
+    /// </summary>
+    public interface INodeDisplayAttributes
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace MeldeRix
+{
+    /// <summary>
+    /// A label at a point.
+    /// </summary>
+    public interface IPointLabel
+    {
+    }
+}

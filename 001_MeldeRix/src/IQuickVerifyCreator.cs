@@ -1,0 +1,9 @@
+namespace MeldeRix
+{
+    /// <summary>
+    /// Creates the quick verify display of a toolpath.
+    /// </summary>
+    public interface IQuickVerifyCreator
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace MeldeRix
+{
+    /// <summary>
+    /// Something the main rendering can draw.
+    /// </summary>
+    public interface IRenderer
+    {
+    }
+}

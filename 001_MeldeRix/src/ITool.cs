@@ -1,0 +1,9 @@
+namespace MeldeRix
+{
+    /// <summary>
+    /// A tool of the toolpath display.
+    /// </summary>
+    public interface ITool
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace MeldeRix
+{
+    [Serializable]
+    public class Vectord
+    {
+    }
+}
