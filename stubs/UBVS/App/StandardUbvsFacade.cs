@@ -1,0 +1,11 @@
+// Stands in for the simulator application, which is not part of this project.
+namespace UBVS.App
+{
+    public class StandardUbvsFacade
+    {
+        public UbvsLauncher GetLauncher()
+        {
+            return UbvsLauncher.Instance;
+        }
+    }
+}
