@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Linq;
+using UBVSTest;
+using Xunit;
+
+namespace MeldeRix.Tests
+{
+    /// <summary>
+    /// The ini file editor: IniFileViewModel with its loader, file and properties, each test in a folder of its own.
+    /// </summary>
+    public class IniFileTests : IDisposable
+    {
+        private static readonly Type[] s_paramTypes = { typeof(UbvsIniParams), typeof(mwCNCSimIniParams), typeof(VerifierEngineIniParams) };
+        private readonly string m_oldDirectory = Environment.CurrentDirectory;
+        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "ini-" + Guid.NewGuid().ToString("N"));
+
+        public IniFileTests()
+        {
+            Directory.CreateDirectory(m_folder);
+            Environment.CurrentDirectory = m_folder;
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = m_oldDirectory;
+            Directory.Delete(m_folder, true);
+            foreach (var type in s_paramTypes)
+            {
+                new IniFileLoader(type, null).Reset();
+                CustomIniParams.GetCustomParams(type).Clear();
+            }
+        }
+
+        [Theory]
+        [InlineData(IniFileType.UBVS, "UBVS.ini", "ShowDebugUi=0")]
+        [InlineData(IniFileType.CNCSIM, "mwCNCSim.ini", "CncLogEnabled=0 FlushCncLog=0")]
+        [InlineData(IniFileType.VERIFIER, "VerifierEngine.ini", "CsbLogEnabled=0 FlushCsbLog=0 ShowDebugMessages=0")]
+        public void MissingFileIsWrittenFromTheDefaults(IniFileType type, string fileName, string entries)
+        {
+            foreach (var property in s_paramTypes.SelectMany(t => t.GetProperties()))
+            {
+                property.SetValue(null, true);
+            }
+
+            var viewModel = new IniFileViewModel(type);
+
+            Assert.Equal(new[] { "[DebugEngine]" }.Concat(entries.Split(' ')), File.ReadAllLines(fileName));
+            Assert.All(viewModel.Properties, p => Assert.Equal(false, p.Value));
+        }
+
+        [Fact]
+        public void ExistingFileIsLoadedAndEachEditWrittenAtOnce()
+        {
+            File.WriteAllLines("VerifierEngine.ini", new[] { "; kept", "[DebugEngine]", "FlushCsbLog=1", "Extra=abc" });
+
+            var viewModel = new IniFileViewModel(IniFileType.VERIFIER);
+            var extra = viewModel.Properties.Single(p => p.Name == "Extra");
+
+            Assert.True(VerifierEngineIniParams.FlushCsbLog);
+            Assert.Equal(typeof(string), extra.Type);
+            Assert.Equal("abc", extra.Value);
+
+            extra.Value = "xyz";
+            viewModel.Properties.Single(p => p.Name == "CsbLogEnabled").Value = true;
+
+            Assert.Equal(new[] { "; kept", "[DebugEngine]", "FlushCsbLog=1", "Extra=xyz", "CsbLogEnabled=1", "ShowDebugMessages=0" },
+                File.ReadAllLines("VerifierEngine.ini"));
+        }
+
+        [Fact]
+        public void FileThatCannotBeWrittenStopsFurtherWrites()
+        {
+            Directory.CreateDirectory("UBVS.ini");
+
+            var viewModel = new IniFileViewModel(IniFileType.UBVS);
+
+            Assert.True(viewModel.HasWriteError);
+            Assert.StartsWith("Saving the .ini file failed.", viewModel.WriteFileError);
+
+            Directory.Delete("UBVS.ini");
+            viewModel.Properties.Single().Value = true;
+
+            Assert.False(File.Exists("UBVS.ini"));
+        }
+    }
+}
