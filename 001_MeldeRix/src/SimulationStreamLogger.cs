@@ -24,7 +24,7 @@ namespace MeldeRix
         /// </summary>
         protected void Log(MethodBase method, params object[] args)
         {
-            m_writer.WriteLine(method.Name + "(" + string.Join(", ", args) + ")");
+            m_writer.WriteLine(method.Name + "(" + string.Join<object>(", ", args) + ")");
         }
 
         public virtual void StartSession(Unit units, UbvsStartupInfo startupInfo)
