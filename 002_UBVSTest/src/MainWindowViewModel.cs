@@ -274,6 +274,17 @@ namespace UBVSTest
             // fails.
             this.IsStartupBusy = true;
             this.RegisterApilogLoaded(filename);
+            // In external post mode, closing the simulator window also closes this tool through
+            // CloseFired.
+            if (this.startupArgsModel.DetectedExternalPostMode)
+            {
+                var launcher = new StandardUbvsFacade().GetLauncher();
+                launcher.WindowClosed += (s, e) =>
+                {
+                    this.Close();
+                };
+            }
+
             Task
                 .Run(() => this.ExecuteAction(() =>
                 {
@@ -290,17 +301,6 @@ namespace UBVSTest
                         this.startupArgsModel.PathToSettingsXml);
                 }))
                 .ContinueWith(sourceTask => this.IsStartupBusy = false);
-
-            // In external post mode, closing the simulator window also closes this tool through
-            // CloseFired.
-            if (this.startupArgsModel.DetectedExternalPostMode)
-            {
-                var launcher = new StandardUbvsFacade().GetLauncher();
-                launcher.WindowClosed += (s, e) =>
-                {
-                    this.Close();
-                };
-            }
         }
 
         private void Close()
