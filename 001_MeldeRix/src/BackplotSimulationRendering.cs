@@ -19,6 +19,14 @@ namespace MeldeRix
 
         private SimulationPosition m_previousSimulationPosition;
         private TransformationMatrixManaged m_cachedRotationMatrix;
+
+        public BackplotSimulationRendering(Simulation simulation, BackPlotter backplotter)
+            : base(simulation.SimulationData)
+        {
+            m_simulation = simulation;
+            m_backplotter = backplotter;
+        }
+
         /// <summary>
         /// A new one-element list on each read, holding the single backplotter, which may be null
         /// after disposal.

@@ -38,6 +38,27 @@ namespace MeldeRix
         SmartMeasureRenderingComponent m_smartMeasureRenderingComponent;
         CNCSimSmartMeasureAccess m_smartMeasureAccess;
 
+        public IOFSimulationRendering(IOFSimulation simulation, MachineViewModel viewModel, EngineListener engineListener, Dictionary<ArmOrTurretStockPair, BackPlotter> backplotters)
+            : base(simulation.SimulationData)
+        {
+            m_simulation = simulation;
+            m_viewModel = viewModel;
+            m_engineListener = engineListener;
+            m_backplotters = backplotters;
+            m_toolpathComponents = new Dictionary<ArmOrTurretStockPair, ToolpathRendering>();
+            m_renderableNodes = new LinkedList<RenderableNode>();
+            m_nodesLock = new object();
+            m_exceptionHandler = new ExceptionHandlerHandle();
+            m_invokeHandler = new InvokeHandlerHandle();
+            m_windowInvalidator = new WindowInvalidatorHandle();
+            m_treeSyncCallback = new TreeSyncCallbackHandle();
+            m_renderingPipelineAccess = new RenderingPipelineAccessHandle();
+            m_pOpenGLContextState = new OpenGLContextStateHandle();
+            m_simulation.CombinedOperationStarting += Simulation_CombinedOperationStarting;
+            m_simulation.CombinedOperationEnded += Simulation_CombinedOperationEnded;
+            m_simulation.SimulationData.Settings.RedrawRequired += SimulationSettings_RedrawRequired;
+        }
+
         /// <summary>
         /// No smart measure label handler is kept here, so this is null.
         /// </summary>

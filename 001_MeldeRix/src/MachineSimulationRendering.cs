@@ -34,6 +34,21 @@ namespace MeldeRix
 		private SmartMeasureRenderingComponent m_smartMeasureRenderingComponent;
 		private CNCSimSmartMeasureAccess m_smartMeasureAccess;
 
+		public MachineSimulationRendering(MachineSimulation simulation, MachineViewModel viewModel, EngineListener engineListener, BackPlotter backplotter, TransformationMatrixManaged additionalGeometriesTransform, TransformationMatrixManaged toolpathTransform)
+			: base(simulation.SimulationData)
+		{
+			m_simulation = simulation;
+			m_viewModel = viewModel;
+			m_engineListener = engineListener;
+			m_backplotter = backplotter;
+			m_additionalGeometriesTransform = additionalGeometriesTransform;
+			m_toolpathTransform = toolpathTransform;
+			m_renderableNodes = new LinkedList<RenderableNode>();
+			m_nodesLock = new object();
+			m_treeSyncCallback = new TreeSyncCallbackHandle();
+			m_renderingPipelineAccess = new RenderingPipelineAccessHandle();
+		}
+
 		/// <summary>
 		/// No smart measure label handler is kept here, so this is null.
 		/// </summary>

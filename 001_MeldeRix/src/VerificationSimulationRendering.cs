@@ -25,6 +25,16 @@ namespace MeldeRix
         SimulationPosition m_previousSimulationPosition;
         TransformationMatrixManaged m_cachedRotationMatrix;
 
+        public VerificationSimulationRendering(VerificationSimulation simulation, BackPlotter backplotter)
+            : base(simulation.SimulationData)
+        {
+            m_simulation = simulation;
+            m_backplotter = backplotter;
+            m_smartMeasureInstanceLock = new object();
+            m_simulation.BeforeResetSimulation += Simulation_BeforeResetSimulation;
+            m_simulation.AfterResetSimulation += Simulation_AfterResetSimulation;
+        }
+
         #region BackPlotter
 
         /// <summary>

@@ -98,6 +98,14 @@ namespace MeldeRix
             return false;
         }
 
+        /// <summary>
+        /// Null: the stand-in holds no toolpath.
+        /// </summary>
+        public virtual BoundingBoxf GetBoundingBox(bool visibleOnly)
+        {
+            return null;
+        }
+
         public virtual void FreeResources()
         {
         }
