@@ -1,4 +1,5 @@
 using System.Drawing;
+using OpenTK;
 
 namespace MeldeRix
 {
@@ -11,6 +12,20 @@ namespace MeldeRix
         protected RenderableMesh(IRendering rendering)
             : base(rendering)
         {
+        }
+
+        /// <summary>
+        /// Draws the mesh renderer at the item's position, in its colour and alpha.
+        /// </summary>
+        public override unsafe void Draw()
+        {
+            Matrix4 position = GetPosition().Matrix;
+            Color color = GetColor();
+            global::Module1.glPushMatrix();
+            global::Module1.glMultMatrixf(&position.Row0.X);
+            global::Module1.glColor4f(color.R / 255f, color.G / 255f, color.B / 255f, GetAlpha());
+            rendering.RenderMeshRenderer(GetMeshRenderer(), this, GetVisibility() == ComponentVisibility.CV_TRANSPARENT);
+            global::Module1.glPopMatrix();
         }
 
         protected abstract float GetAlpha();

@@ -3,8 +3,8 @@ using System;
 namespace MeldeRix.Graphics
 {
     /// <summary>
-    /// Base of the renderers. Subclasses fill in the Internal* hooks, which Dispose, FreeResources
-    /// and TriggerUpdateContext run.
+    /// Base of the renderers. Subclasses fill in the Internal* hooks, which DoRendering,
+    /// PreprocessObject, Dispose, FreeResources and TriggerUpdateContext run.
     /// </summary>
     public abstract class Renderer : IRenderer, IDisposable
     {
@@ -36,6 +36,22 @@ namespace MeldeRix.Graphics
 
         protected virtual void InternalPreprocessObject()
         {
+        }
+
+        /// <summary>
+        /// Draws the object; the main rendering calls it.
+        /// </summary>
+        public void DoRendering()
+        {
+            InternalDoRendering();
+        }
+
+        /// <summary>
+        /// Prepares what the object draws; the main rendering calls it before drawing.
+        /// </summary>
+        public void PreprocessObject()
+        {
+            InternalPreprocessObject();
         }
 
         /// <summary>

@@ -160,6 +160,21 @@ namespace MeldeRix
         {
         }
 
+        /// <summary>
+        /// Prepares the slices of all the operation's moves, one for each creator that is set.
+        /// </summary>
+        protected override void InternalPreprocessObject()
+        {
+            int lastIndex = m_operation.Count() - 1;
+            TryCreateLinesRenderer(0, lastIndex, LineCreator, new LineDisplayAttributes());
+            TryCreateLinesRenderer(0, lastIndex, UpperWireHolderLineCreator, new LineDisplayAttributes());
+            TryCreatePointsRenderer(0, lastIndex, PointCreator);
+            TryCreatePointsRenderer(0, lastIndex, UpperWireHolderPointCreator);
+            TryCreateVectorRenderer(0, lastIndex);
+            TryCreateWireVectorRenderer(0, lastIndex);
+            TryCreateQuickVerifyRenderer(0, lastIndex, m_operation.Tool.Value);
+        }
+
         protected override void InternalDispose()
         {
         }

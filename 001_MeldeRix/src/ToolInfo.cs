@@ -28,7 +28,7 @@ namespace MeldeRix
     {
     }
 
-    public class ToolWithMetaData
+    public class ToolWithMetaData : ITool
     {
         public ToolInfo ToolInfo { get; set; }
         public UBVSToolType Type { get; set; }

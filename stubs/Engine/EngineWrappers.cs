@@ -107,7 +107,7 @@ namespace MeldeRix
         }
     }
 
-    public class MeshRenderer
+    public class MeshRenderer : IRenderer
     {
     }
 

@@ -1,8 +1,15 @@
 // Stand-in for OpenGL as the native engine exposes it, which is not part of this project: every
-// call does nothing.
+// call does nothing, except that glVertex3f, glColor4f and glMultMatrixf keep what they were given.
 
 static partial class Module1
 {
+    /// <summary>
+    /// What glVertex3f, glColor4f and glMultMatrixf were given, in order, for tests to read and clear.
+    /// </summary>
+    public static readonly System.Collections.Generic.List<float[]> Vertices = new System.Collections.Generic.List<float[]>();
+    public static readonly System.Collections.Generic.List<float[]> Colors = new System.Collections.Generic.List<float[]>();
+    public static readonly System.Collections.Generic.List<float[]> Matrices = new System.Collections.Generic.List<float[]>();
+
     public static void glPushAttrib(uint mask)
     {
     }
@@ -33,6 +40,7 @@ static partial class Module1
 
     public static void glColor4f(float red, float green, float blue, float alpha)
     {
+        Colors.Add(new[] { red, green, blue, alpha });
     }
 
     public static void glBegin(uint mode)
@@ -49,6 +57,7 @@ static partial class Module1
 
     public static void glVertex3f(float x, float y, float z)
     {
+        Vertices.Add(new[] { x, y, z });
     }
 
     public static void glLineWidth(float width)
@@ -61,6 +70,16 @@ static partial class Module1
 
     public static void glPopMatrix()
     {
+    }
+
+    public static unsafe void glMultMatrixf(float* m)
+    {
+        float[] matrix = new float[16];
+        for (int i = 0; i < 16; i++)
+        {
+            matrix[i] = m[i];
+        }
+        Matrices.Add(matrix);
     }
 }
 
