@@ -115,7 +115,7 @@ namespace MeldeRix
         }
     }
 
-    public class MeshRenderer
+    public class MeshRenderer : IRenderer
     {
     }
 
