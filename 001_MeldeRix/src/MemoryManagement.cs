@@ -32,7 +32,6 @@ namespace MeldeRix
             // Finalizers run after the collection, and objects they release stay until the next
             // collection, so a leak report here may list objects that finalizers have just freed.
             GC.Collect(GC.MaxGeneration, GCCollectionMode.Forced);
-            GC.WaitForFullGCComplete();
             GC.WaitForPendingFinalizers();
             // An empty or null string means no tracked instance is still alive.
             string leakedObjects = InstanceTracker.ToString(false);
