@@ -11,23 +11,8 @@ namespace MeldeRix.Tests
     /// <summary>
     /// UBVSTest launching an .apilog on the simulator stand-in, each test in a working folder of its own.
     /// </summary>
-    public class ApilogLaunchTests : IDisposable
+    public class ApilogLaunchTests : WorkingFolderTest
     {
-        private readonly string m_previousDirectory = Environment.CurrentDirectory;
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "apilog-" + Guid.NewGuid().ToString("n"));
-
-        public ApilogLaunchTests()
-        {
-            Directory.CreateDirectory(m_folder);
-            Environment.CurrentDirectory = m_folder;
-        }
-
-        public void Dispose()
-        {
-            Environment.CurrentDirectory = m_previousDirectory;
-            Directory.Delete(m_folder, true);
-        }
-
         private string WriteApilog()
         {
             var file = Path.Combine(m_folder, "run.apilog");

@@ -9,22 +9,13 @@ namespace MeldeRix.Tests
     /// <summary>
     /// The ini file editor: IniFileViewModel with its loader, file and properties, each test in a folder of its own.
     /// </summary>
-    public class IniFileTests : IDisposable
+    public class IniFileTests : WorkingFolderTest
     {
         private static readonly Type[] s_paramTypes = { typeof(UbvsIniParams), typeof(mwCNCSimIniParams), typeof(VerifierEngineIniParams) };
-        private readonly string m_oldDirectory = Environment.CurrentDirectory;
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "ini-" + Guid.NewGuid().ToString("N"));
 
-        public IniFileTests()
+        public override void Dispose()
         {
-            Directory.CreateDirectory(m_folder);
-            Environment.CurrentDirectory = m_folder;
-        }
-
-        public void Dispose()
-        {
-            Environment.CurrentDirectory = m_oldDirectory;
-            Directory.Delete(m_folder, true);
+            base.Dispose();
             foreach (var type in s_paramTypes)
             {
                 new IniFileLoader(type, null).Reset();

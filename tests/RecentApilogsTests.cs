@@ -10,23 +10,8 @@ namespace MeldeRix.Tests
     /// <summary>
     /// MainWindowViewModel's recent logs and the settings it keeps in UBVSTestSettings.xml, each test in a folder of its own.
     /// </summary>
-    public class RecentApilogsTests : IDisposable
+    public class RecentApilogsTests : WorkingFolderTest
     {
-        private readonly string m_oldDirectory = Environment.CurrentDirectory;
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "recent-" + Guid.NewGuid().ToString("N"));
-
-        public RecentApilogsTests()
-        {
-            Directory.CreateDirectory(m_folder);
-            Environment.CurrentDirectory = m_folder;
-        }
-
-        public void Dispose()
-        {
-            Environment.CurrentDirectory = m_oldDirectory;
-            Directory.Delete(m_folder, true);
-        }
-
         /// <summary>
         /// Starts the view model as the window does; with a startup log it waits for that log's launch.
         /// </summary>
