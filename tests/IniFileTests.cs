@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UBVSTest;
@@ -57,20 +58,44 @@ namespace MeldeRix.Tests
 
             Assert.Equal(new[] { "; kept", "[DebugEngine]", "FlushCsbLog=1", "Extra=xyz", "CsbLogEnabled=1", "ShowDebugMessages=0" },
                 File.ReadAllLines("VerifierEngine.ini"));
+
+            // What Reset runs after its message box.
+            var changed = new List<string>();
+            foreach (var property in viewModel.Properties)
+            {
+                property.PropertyChanged += (s, e) => changed.Add(((IniFileProperty)s).Name + "." + e.PropertyName);
+            }
+            var loader = new IniFileLoader(typeof(VerifierEngineIniParams), "VerifierEngine.ini");
+            loader.Reset();
+            loader.WriteToFile();
+            IniFilePropertyFactory.Refresh(viewModel.Properties, typeof(VerifierEngineIniParams));
+
+            Assert.Contains("CsbLogEnabled.Value", changed);
+            Assert.Contains("FlushCsbLog.Value", changed);
+            Assert.All(viewModel.Properties.Where(p => p.Name != "Extra"), p => Assert.Equal(false, p.Value));
         }
 
         [Fact]
         public void FileThatCannotBeWrittenStopsFurtherWrites()
         {
-            Directory.CreateDirectory("UBVS.ini");
-
             var viewModel = new IniFileViewModel(IniFileType.UBVS);
+            var reset = viewModel.ReloadDefaultsCommand;
+            var canExecuteChanged = 0;
+            reset.CanExecuteChanged += (s, e) => canExecuteChanged++;
+
+            Assert.True(reset.CanExecute(null));
+
+            File.Delete("UBVS.ini");
+            Directory.CreateDirectory("UBVS.ini");
+            viewModel.Properties.Single().Value = true;
 
             Assert.True(viewModel.HasWriteError);
+            Assert.Equal(1, canExecuteChanged);
+            Assert.False(reset.CanExecute(null));
             Assert.StartsWith("Saving the .ini file failed.", viewModel.WriteFileError);
 
             Directory.Delete("UBVS.ini");
-            viewModel.Properties.Single().Value = true;
+            viewModel.Properties.Single().Value = false;
 
             Assert.False(File.Exists("UBVS.ini"));
         }

@@ -43,6 +43,8 @@ namespace UBVSTest
                     prop.Value = propertyInfo.GetValue(null);
                 else
                     prop.Value = CustomIniParams.GetCustomParams(iniFileType).First(kvp => kvp.Key.Equals(prop.Name)).Value;
+                // Value reads the reset params already, so setting it raises nothing; the grid is told here.
+                prop.OnValueChanged();
             }
         }
     }

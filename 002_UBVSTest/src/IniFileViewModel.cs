@@ -35,17 +35,17 @@ namespace UBVSTest
             }
         }
 
+        private DelegateCommand reloadDefaultsCommand;
+
         /// <summary>
         /// Resets the ini file to hardcoded defaults and refreshes the property list in the UI
         /// </summary>
         public DelegateCommand ReloadDefaultsCommand
         {
-            // A new command instance on every read, so bindings and RaiseCanExecuteChanged may not
-            // refer to the same object.
             get
             {
-                return new DelegateCommand(o => ResetToDefaults(),
-                    o => !HasWriteError);
+                return reloadDefaultsCommand ?? (reloadDefaultsCommand = new DelegateCommand(o => ResetToDefaults(),
+                    o => !HasWriteError));
             }
         }
 

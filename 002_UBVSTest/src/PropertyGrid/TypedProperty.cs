@@ -10,7 +10,7 @@ namespace UBVSTest.PropertyGrid
     public class TypedProperty : ViewModelBase
     {
         public event EventHandler ValueChanged;
-        private void OnValueChanged()
+        internal void OnValueChanged()
         {
             // Copied to a local so a handler removed on another thread cannot null it between
             // check and call.
