@@ -187,7 +187,9 @@ namespace MeldeRix.Tests
 			var verifiers = new Dictionary<LatheComponents, WelrivikVerification> { [0] = new WelrivikVerification { myAbstractRenderer = renderer }, [LatheComponents.RIGHT_STOCK] = null };
 			var simulation = new StockSimulation();
 			simulation.StockMap[0] = new VerificationSimulationStock();
-			var r = new Rendering { Stock = CV.CV_TRANSPARENT };
+			var node = new KinematicNode { IsStock = true };
+			var r = Scene(new KinematicNode(), node);
+			r.Stock = CV.CV_TRANSPARENT;
 			var component = new StockRendering(r.Data, r, r, new MultiVerifier(verifiers), simulation);
 			var transparent = new List<RenderableItem>();
 
@@ -198,6 +200,10 @@ namespace MeldeRix.Tests
 			Assert.IsType<RenderableVerifier>(transparent[0]);
 			Assert.Equal(new[] { transparent[0], transparent[0] }, transparent);
 			Assert.Equal(1, renderer.Frees);
+			// Deferred, it is drawn at the default stock position with its stock node's mesh.
+			transparent[0].Draw();
+			Assert.Equal(3, Module1.Matrices.Single()[12]);
+			Assert.Same(r.Meshes[node], r.Rendered.Single());
 		}
 
 		[Theory]

@@ -218,6 +218,9 @@ namespace MeldeRix.Tests
             // Without a transform the wireframes are drawn as they are.
             wireframe = Call<BoundingBoxf>(Machine(new MachineSim(data), null, null, null), "GetWireframeBoundingBox", true);
             AssertPoint(wireframe.UpperRight, 1, 2, 3);
+            // A session that sent no geometries has no wireframe box.
+            data.Geometries = null;
+            Assert.Null(Call<BoundingBoxf>(rendering, "GetWireframeBoundingBox", true));
         }
 
         [Fact]

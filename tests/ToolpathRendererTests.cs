@@ -68,6 +68,8 @@ namespace MeldeRix.Tests
 				renderer.Dispose();
 
 			renderer.PreprocessObject();
+			// A second preparation adds no slice.
+			renderer.PreprocessObject();
 
 			Assert.Equal(slice == null ? new Type[0] : new[] { slice }, renderer.Items.Select(s => s.GetType()));
 		}

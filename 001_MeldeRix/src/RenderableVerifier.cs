@@ -1,6 +1,7 @@
 namespace MeldeRix
 {
     using MeldeRix.Rendering;
+    using OpenTK;
     using System.Drawing.Imaging;
     using System.Linq;
 
@@ -34,6 +35,18 @@ namespace MeldeRix
         {
             return rendering.m_paramAdapter.GetStockVis();
         } // GetVisibility
+
+        /// <summary>
+        /// Draws the stock node's mesh renderer at the stock's position.
+        /// </summary>
+        public override unsafe void Draw()
+        {
+            Matrix4 position = GetPosition().Matrix;
+            global::Module1.glPushMatrix();
+            global::Module1.glMultMatrixf(&position.Row0.X);
+            rendering.RenderMeshRenderer(GetFallbackMeshRenderer(), this, GetVisibility() == ComponentVisibility.CV_TRANSPARENT);
+            global::Module1.glPopMatrix();
+        }
 
         private TransformationMatrixManaged GetPosition()
         {

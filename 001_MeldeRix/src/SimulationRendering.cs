@@ -35,6 +35,8 @@ namespace MeldeRix
         /// </summary>
         protected virtual BoundingBoxf GetWireframeBoundingBox(bool visibleOnly)
         {
+            if (SimulationData.Geometries == null)
+                return null;
             BoundingBoxCalculator calculator = new BoundingBoxCalculator();
             foreach (WireframeGeometry geometry in SimulationData.Geometries)
             {

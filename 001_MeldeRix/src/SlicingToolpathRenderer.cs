@@ -161,10 +161,13 @@ namespace MeldeRix
         }
 
         /// <summary>
-        /// Prepares the slices of all the operation's moves, one for each creator that is set.
+        /// Prepares the slices of all the operation's moves, one for each creator that is set;
+        /// once there are slices, a further call adds none.
         /// </summary>
         protected override void InternalPreprocessObject()
         {
+            if (m_slices.Count > 0)
+                return;
             int lastIndex = m_operation.Count() - 1;
             TryCreateLinesRenderer(0, lastIndex, LineCreator, new LineDisplayAttributes());
             TryCreateLinesRenderer(0, lastIndex, UpperWireHolderLineCreator, new LineDisplayAttributes());
