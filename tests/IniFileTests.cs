@@ -50,6 +50,7 @@ namespace MeldeRix.Tests
             var extra = viewModel.Properties.Single(p => p.Name == "Extra");
 
             Assert.True(VerifierEngineIniParams.FlushCsbLog);
+            Assert.False(new IniFile("VerifierEngine.ini").GetBool("DebugEngine", "Missing"));
             Assert.Equal(typeof(string), extra.Type);
             Assert.Equal("abc", extra.Value);
 

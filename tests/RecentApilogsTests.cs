@@ -70,6 +70,13 @@ namespace MeldeRix.Tests
                 Assert.True(viewModel.CreateSimDump);
                 Assert.True(viewModel.UseDefaultAppDomain);
             }
+
+            // A file that holds no settings gives the defaults.
+            File.WriteAllText("UBVSTestSettings.xml", "<Settings>");
+            using (var viewModel = Start())
+            {
+                Assert.False(viewModel.CreateSimDump);
+            }
         }
 
         [Fact]

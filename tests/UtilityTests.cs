@@ -160,5 +160,14 @@ namespace MeldeRix.Tests
             }
             Assert.True(TryFromOtherThread(section));
         }
+
+        [Fact]
+        public void DisposedNativeHandleIsNull()
+        {
+            var handle = new NativeHandle();
+            handle.Dispose();
+
+            Assert.True(handle.IsNull());
+        }
     }
 }

@@ -22,8 +22,11 @@ namespace MeldeRix
             // Cleared before freeing, so GetMWFrame returns null after release.
             pFrame = null;
 
-            // Adds the same 28 that is passed to delete.
-            totalMemory += 28;
+            // A frame already released is neither counted nor freed again.
+            if (pf == null)
+                return;
+            // Takes off the same 28 that is passed to delete.
+            totalMemory -= 28;
             Module1.delete((void*)pf, 28);
         }
 

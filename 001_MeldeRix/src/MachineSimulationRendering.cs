@@ -77,15 +77,12 @@ namespace MeldeRix
 
 		protected override BoundingBoxf GetWireframeBoundingBox(bool visibleOnly)
 		{
-			// Only the two corners are transformed, so under a rotation the result is not the box
-			// of the transformed geometry, just the box spanned by the moved corners.
 			BoundingBoxf bb = base.GetWireframeBoundingBox(visibleOnly);
 			// A null transform means the wireframe is drawn untransformed, so the base box is
 			// returned as is.
 			if (bb != null && m_additionalGeometriesTransform != null)
 			{
-				bb.LowerLeft.TransformPoint(m_additionalGeometriesTransform);
-				bb.UpperRight.TransformPoint(m_additionalGeometriesTransform);
+				bb = TransformBoundingBox(bb, m_additionalGeometriesTransform);
 			}
 			return bb;
 		}
@@ -96,10 +93,25 @@ namespace MeldeRix
 			if (bb != null)
 			{
 				// Unlike the wireframe case, the transform is not checked for null here.
-				bb.LowerLeft.TransformPoint(m_toolpathTransform);
-				bb.UpperRight.TransformPoint(m_toolpathTransform);
+				bb = TransformBoundingBox(bb, m_toolpathTransform);
 			}
 			return bb;
+		}
+
+		/// <summary>
+		/// The box around all eight transformed corners, so a rotated box is still enclosed.
+		/// </summary>
+		private static BoundingBoxf TransformBoundingBox(BoundingBoxf bb, TransformationMatrixManaged transform)
+		{
+			BoundingBoxCalculator calculator = new BoundingBoxCalculator();
+			foreach (float x in new[] { bb.LowerLeft.X, bb.UpperRight.X })
+				foreach (float y in new[] { bb.LowerLeft.Y, bb.UpperRight.Y })
+					foreach (float z in new[] { bb.LowerLeft.Z, bb.UpperRight.Z })
+					{
+						Vectorf corner = new Vectorf(x, y, z).TransformedPoint(transform);
+						calculator.Add(new BoundingBoxf(corner, corner));
+					}
+			return calculator.BoundingBox;
 		}
 
 		private unsafe void InvokeHandler_BeginInvoke(mwCNCSimVisualization.mwMachineTreeViewModel* treeViewModel, misc.StorageBlock13* actionHandler)

@@ -67,7 +67,7 @@ namespace MeldeRix
         // Checks if the internal pointer has been set.
         public unsafe bool IsNull()
         {
-            return *((long*)p) == 0L;
+            return p == null || *((long*)p) == 0L;
         }
     }
 }

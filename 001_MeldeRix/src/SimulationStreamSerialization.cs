@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace MeldeRix
@@ -108,7 +109,7 @@ namespace MeldeRix
                 {
                     byte[] serializedObject = Read(stream);
                     MemoryStream binaryStream = new MemoryStream(serializedObject);
-                    object objectOfSerializedData = new BinaryFormatter().Deserialize(binaryStream);
+                    object objectOfSerializedData = new BinaryFormatter { Binder = new ArgumentTypeBinder() }.Deserialize(binaryStream);
                     parameters[i] = objectOfSerializedData;
                 }
                 else
@@ -154,6 +155,31 @@ namespace MeldeRix
                 bytesRead += readInCurrentIteration;
             }
             return readBuffer;
+        }
+
+        /// <summary>
+        /// Refuses every type that a stream call's arguments cannot hold: only this library's types, OpenTK's
+        /// matrices, colors, primitives and strings, and the generic collections and arrays of these are built.
+        /// </summary>
+        private class ArgumentTypeBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(Assembly.CreateQualifiedName(assemblyName, typeName), true);
+                if (!IsArgumentType(type))
+                    throw new SerializationException("Type " + typeName + " cannot be an argument of a simulation stream call!");
+                return type;
+            }
+
+            private static bool IsArgumentType(Type type)
+            {
+                if (type.IsArray)
+                    return IsArgumentType(type.GetElementType());
+                if (type.IsGenericType && type.Namespace == "System.Collections.Generic")
+                    return type.GetGenericArguments().All(IsArgumentType);
+                return type.IsPrimitive || type == typeof(string) || type == typeof(System.Drawing.Color)
+                    || type.Assembly == typeof(OpenTK.Matrix4).Assembly || type.Assembly == typeof(SimulationStreamSerialization).Assembly;
+            }
         }
     }
 }

@@ -49,9 +49,9 @@ namespace UBVSTest
 
         private bool IsEntry(string line, string key)
         {
-            // Key match is case-insensitive, but "key = 1" does not match because the space comes
-            // before '='.
-            return line.Trim().ToLower().StartsWith(key.Trim().ToLower() + "=");
+            // Key match is case-insensitive and ignores spaces around the key, so "key = 1" matches.
+            int separator = line.IndexOf('=');
+            return separator != -1 && line.Substring(0, separator).Trim().ToLower() == key.Trim().ToLower();
         }
 
         private int IndexOfSection(string sectionName)
@@ -146,8 +146,8 @@ namespace UBVSTest
 
         public bool GetBool(string section, string key)
         {
-            // A missing key gives null here, and calling ToLower on it throws.
-            string text = this.GetString(section, key).ToLower();
+            // A missing key reads as false, as GetInt reads it as 0.
+            string text = (this.GetString(section, key) ?? "").ToLower();
             // Any other text, including "on", reads as false.
             return text == "1" || text == "true" || text == "yes";
         }

@@ -33,8 +33,8 @@ namespace UBVSTest
             customParams.Clear();
             foreach (var key in keys)
             {
-                // Property names match keys case-sensitively, while IniFile lookups do not.
-                var propInfo = propertyInfos.FirstOrDefault(x => x.Name == key);
+                // Property names match keys case-insensitively, as IniFile lookups do.
+                var propInfo = propertyInfos.FirstOrDefault(x => string.Equals(x.Name, key, StringComparison.OrdinalIgnoreCase));
                 if (propInfo != null)
                 {
                     if (propInfo.PropertyType == typeof(bool))

@@ -369,6 +369,11 @@ namespace UBVSTest
                     this.customAppDomainStartup.Dispose();
                 }
 
+                if (this.customAppDomain != null)
+                {
+                    AppDomain.Unload(this.customAppDomain);
+                }
+
                 if (this.defaultAppDomainStartup != null)
                 {
                     this.defaultAppDomainStartup.Dispose();

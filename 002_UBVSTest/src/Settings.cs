@@ -55,8 +55,8 @@ namespace UBVSTest
         }
 
         /// <summary>
-        /// Missing file, or an IO error while reading, falls back to a fresh instance with default
-        /// values.
+        /// Missing file, an IO error while reading, or a file that holds no settings XML falls back
+        /// to a fresh instance with default values.
         /// </summary>
         public static Settings LoadOrDefault()
         {
@@ -70,6 +70,9 @@ namespace UBVSTest
                         ret = (Settings)serializer.Deserialize(reader);
                 }
                 catch (System.IO.IOException)
+                {
+                }
+                catch (System.InvalidOperationException)
                 {
                 }
             }

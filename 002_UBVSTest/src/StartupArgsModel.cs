@@ -18,8 +18,8 @@ namespace UBVSTest
             // XML and a resources DLL.
             if (DetectedExternalPostMode)
             {
-                if (PathToSettingsXml == null) throw new ArgumentNullException("You need to provide a path a settings XML when launching in external post mode.");
-                if (PathToUbvsResourcesDll == null) throw new ArgumentNullException("You need to provide a path to UbvsResources.dll when launching in external post mode.");
+                if (PathToSettingsXml == null) throw new ArgumentNullException(nameof(args), "You need to provide a path a settings XML when launching in external post mode.");
+                if (PathToUbvsResourcesDll == null) throw new ArgumentNullException(nameof(args), "You need to provide a path to UbvsResources.dll when launching in external post mode.");
             }
             // A hidden window needs an .apilog to run, since there is no interface to pick one.
             if (HideWindow && StartupApilog == null)

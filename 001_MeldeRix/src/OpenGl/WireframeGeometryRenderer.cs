@@ -122,6 +122,8 @@ namespace MeldeRix.OpenGl
 
         protected override void InternalDispose()
         {
+            if (geometry != null)
+                geometry.CollectionChanged -= OnCollectionChanged;
         }
 
         #endregion
