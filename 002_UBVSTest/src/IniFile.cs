@@ -50,8 +50,7 @@ namespace UBVSTest
         private bool IsEntry(string line, string key)
         {
             // Key match is case-insensitive and ignores spaces around the key, so "key = 1" matches.
-            int separator = line.IndexOf('=');
-            return separator != -1 && line.Substring(0, separator).Trim().ToLower() == key.Trim().ToLower();
+            return line.Contains("=") && this.GetKey(line).ToLower() == key.Trim().ToLower();
         }
 
         private int IndexOfSection(string sectionName)
