@@ -1,4 +1,3 @@
-using MeldeRix;
 using System;
 using System.Globalization;
 using System.Threading;
@@ -18,7 +17,7 @@ namespace UBVSTest
             // Any exception left unhandled on any thread ends up as a message box with its full
             // text.
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
-            this.Startup += new StartupEventHandler(this.App_Startup);
+            this.Startup += this.App_Startup;
         }
 
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)

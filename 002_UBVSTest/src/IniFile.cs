@@ -67,12 +67,12 @@ namespace UBVSTest
 
         private int IndexOfEntry(string sectionName, string key)
         {
-            int num = this.IndexOfSection(sectionName);
-            if (num != -1)
+            int sectionIndex = this.IndexOfSection(sectionName);
+            if (sectionIndex != -1)
             {
                 // Only the lines up to the next section header are searched, so a same-named key
                 // in a later section is never found.
-                for (int i = num + 1; i < this.lines.Count; i++)
+                for (int i = sectionIndex + 1; i < this.lines.Count; i++)
                 {
                     if (this.IsEntry(this.lines[i], key))
                     {
@@ -101,10 +101,10 @@ namespace UBVSTest
 
         public string GetString(string section, string key)
         {
-            int num = this.IndexOfEntry(section, key);
-            if (num != -1)
+            int index = this.IndexOfEntry(section, key);
+            if (index != -1)
             {
-                return this.GetValue(this.lines[num]);
+                return this.GetValue(this.lines[index]);
             }
             // Null means the section or the key is missing.
             return null;
@@ -114,19 +114,19 @@ namespace UBVSTest
         {
             if (typeof(T) == typeof(bool))
             {
-                return (T)((object)this.GetBool(section, key));
+                return (T)(object)this.GetBool(section, key);
             }
             if (typeof(T) == typeof(int))
             {
-                return (T)((object)this.GetInt(section, key));
+                return (T)(object)this.GetInt(section, key);
             }
             if (typeof(T) == typeof(string))
             {
-                return (T)((object)this.GetString(section, key));
+                return (T)(object)this.GetString(section, key);
             }
             if (typeof(T) == typeof(float))
             {
-                return (T)((object)this.GetFloat(section, key));
+                return (T)(object)this.GetFloat(section, key);
             }
             throw new NotImplementedException("Reading of the following format is not implemented: " + typeof(T).Name);
         }
@@ -146,24 +146,24 @@ namespace UBVSTest
         public bool GetBool(string section, string key)
         {
             // A missing key reads as false, as GetInt reads it as 0.
-            string text = (this.GetString(section, key) ?? "").ToLower();
+            string value = (this.GetString(section, key) ?? "").ToLower();
             // Any other text, including "on", reads as false.
-            return text == "1" || text == "true" || text == "yes";
+            return value == "1" || value == "true" || value == "yes";
         }
 
         public void Write(string section, string key, string value)
         {
-            int num = this.IndexOfEntry(section, key);
-            if (num == -1)
+            int index = this.IndexOfEntry(section, key);
+            if (index == -1)
             {
-                num = this.IndexOfSection(section);
-                if (num == -1)
+                index = this.IndexOfSection(section);
+                if (index == -1)
                 {
                     // No section yet: header and a placeholder line are appended at the end, and
                     // the placeholder is then overwritten.
                     this.lines.Add("[" + section + "]");
                     this.lines.Add("");
-                    num = this.lines.Count - 1;
+                    index = this.lines.Count - 1;
                 }
                 else
                 {
@@ -171,15 +171,15 @@ namespace UBVSTest
                     // file, and inserts the new entry there so it stays inside the section.
                     do
                     {
-                        num++;
+                        index++;
                     }
-                    while (num < this.lines.Count && !this.IsSectionHeader(this.lines[num]));
-                    this.lines.Insert(num, "");
+                    while (index < this.lines.Count && !this.IsSectionHeader(this.lines[index]));
+                    this.lines.Insert(index, "");
                 }
             }
             // Key and value are trimmed, so values with leading or trailing spaces do not survive
             // a round trip.
-            this.lines[num] = key.Trim() + "=" + value.Trim();
+            this.lines[index] = key.Trim() + "=" + value.Trim();
         }
 
         public void Write(string section, string key, int value)
@@ -243,7 +243,7 @@ namespace UBVSTest
 
         public List<string> GetAllKeys(string section)
         {
-            return this.GetAllEntries(section).Select((KeyValuePair<string, string> x) => x.Key).ToList<string>();
+            return this.GetAllEntries(section).Select(x => x.Key).ToList();
         }
 
         private readonly List<string> lines;

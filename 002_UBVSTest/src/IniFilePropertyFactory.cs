@@ -8,12 +8,11 @@ namespace UBVSTest
     public static class IniFilePropertyFactory
     {
         /// <summary>
-        /// The IniFile instance is not used; values come from the static properties and custom
-        /// params already loaded.
+        /// The file is not read; values come from the static properties and custom params already
+        /// loaded.
         /// </summary>
         public static IEnumerable<IniFileProperty> GetProperties(string iniFileName, Type iniFileType)
         {
-            var iniFile = new IniFile(iniFileName);
             List<IniFileProperty> props = new List<IniFileProperty>();
             var iniParamProperties = iniFileType.GetProperties(BindingFlags.Public | BindingFlags.Static);
             foreach (var propInfo in iniParamProperties)

@@ -5,7 +5,6 @@ namespace UBVSTest
     using System.IO;
     using System.Linq;
     using System.Reflection;
-    using System.Security.Policy;
     using System.Threading.Tasks;
     using System.Windows;
     using Microsoft.Win32;

@@ -55,7 +55,7 @@ namespace UBVSTest.PropertyGrid
         private bool internalUpdate = false; // to avoid circularity
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var textbox = (d as IntTextBox);
+            var textbox = d as IntTextBox;
             if (!textbox.internalUpdate)
             {
                 textbox.internalUpdate = true;

@@ -37,11 +37,11 @@ namespace UBVSTest.PropertyGrid
             // throws.
             var prop = item as TypedProperty;
             // First mapping wins when several share one type.
-            var templetItem = DataTemplates.FirstOrDefault(mapping => prop.Type == mapping.Type);
+            var templateMapping = DataTemplates.FirstOrDefault(mapping => prop.Type == mapping.Type);
 
-            if (templetItem != null)
+            if (templateMapping != null)
             {
-                return templetItem.Template;
+                return templateMapping.Template;
             }
             return DefaultTemplate;
         }
