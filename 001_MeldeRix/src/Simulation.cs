@@ -67,14 +67,14 @@ namespace MeldeRix
 		// The callback implements the raise_ method that
 		// triggers the RedrawRequired event.
 		/// </summary>
-		protected virtual void raise_RedrawRequired(object value0, EventArgs value1)
+		protected virtual void raise_RedrawRequired(object sender, EventArgs e)
 		{
 			// Copying the delegate to a local first means a handler unsubscribing on another
 			// thread between the null check and the call cannot cause a NullReferenceException.
 			EventHandler handler = this.RedrawRequired;
-			if ((handler != null))
+			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -87,14 +87,14 @@ namespace MeldeRix
 		// The callback implements the raise_ method that
 		// triggers the Report event.
 		/// </summary>
-		protected virtual void raise_Report(object value0, ReportEventArgs value1)
+		protected virtual void raise_Report(object sender, ReportEventArgs e)
 		{
 			// The event is read into a local so the null check and the call see the same delegate,
 			// even if subscribers change concurrently.
 			EventHandler<ReportEventArgs> handler = this.Report;
-			if ((handler != null))
+			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -107,12 +107,12 @@ namespace MeldeRix
 		// The callback implements the raise_ method that
 		// triggers the ResetReport event.
 		/// </summary>
-		protected virtual void raise_ResetReport(object value0, EventArgs value1)
+		protected virtual void raise_ResetReport(object sender, EventArgs e)
 		{
 			EventHandler<EventArgs> handler = this.ResetReport;
-			if ((handler != null))
+			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -126,12 +126,12 @@ namespace MeldeRix
 		// The callback implements the raise_ method that
 		// triggers the Initialized event.
 		/// </summary>
-		protected virtual void raise_Initialized(object value0, EventArgs value1)
+		protected virtual void raise_Initialized(object sender, EventArgs e)
 		{
 			EventHandler handler = this.Initialized;
-			if ((handler != null))
+			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -144,12 +144,12 @@ namespace MeldeRix
 		// The callback implements the raise_ method that
 		// triggers the BeforeResetSimulation event.
 		/// </summary>
-		protected virtual void raise_BeforeResetSimulation(object value0, EventArgs value1)
+		protected virtual void raise_BeforeResetSimulation(object sender, EventArgs e)
 		{
 			EventHandler handler = this.BeforeResetSimulation;
-			if ((handler != null))
+			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -162,12 +162,12 @@ namespace MeldeRix
 		// The callback implements the raise_ method that
 		// triggers the AfterResetSimulation event.
 		/// </summary>
-		protected virtual void raise_AfterResetSimulation(object value0, EventArgs value1)
+		protected virtual void raise_AfterResetSimulation(object sender, EventArgs e)
 		{
 			EventHandler handler = this.AfterResetSimulation;
-			if ((handler != null))
+			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -181,12 +181,12 @@ namespace MeldeRix
 		// The callback implements the raise_ method that
 		// triggers the NodeDisplayAttributesInvalidated event.
 		/// </summary>
-		protected void raise_NodeDisplayAttributesInvalidated(object value0, NodeIdEventArgs value1)
+		protected void raise_NodeDisplayAttributesInvalidated(object sender, NodeIdEventArgs e)
 		{
 			EventHandler<NodeIdEventArgs> handler = this.NodeDisplayAttributesInvalidated;
-			if ((handler != null))
+			if (handler != null)
 			{
-				handler(value0, value1);
+				handler(sender, e);
 			}
 		}
 		#endregion
@@ -236,7 +236,7 @@ namespace MeldeRix
 		public IExpensiveComputationHandler ExpensiveComputationHandler => m_expComputationHandler;
 
 		#region MachSimulationPosition
-		public virtual bool IsAffectedByChangedSettings(SettingsCategoryFlags A_0)
+		public virtual bool IsAffectedByChangedSettings(SettingsCategoryFlags changedCategories)
 		{
 			return false;
 		}
@@ -316,17 +316,17 @@ namespace MeldeRix
 		/// </summary>
 		private void internalDisposeSync()
 		{
-			CriticalSection oldCriticalSection = m_simulationLock;
-			if (oldCriticalSection != null)
+			CriticalSection simulationLock = m_simulationLock;
+			if (simulationLock != null)
 			{
-				oldCriticalSection.Dispose();
+				simulationLock.Dispose();
 			}
 			m_simulationLock = null;
 
-			CriticalSection simBuildingBlocksCriticalSection = m_instanceLock;
-			if (simBuildingBlocksCriticalSection != null)
+			CriticalSection instanceLock = m_instanceLock;
+			if (instanceLock != null)
 			{
-				simBuildingBlocksCriticalSection.Dispose();
+				instanceLock.Dispose();
 			}
 			m_instanceLock = null;
 		}
@@ -396,7 +396,7 @@ namespace MeldeRix
 				case TriangulationFrameCacheMode.Capture:
 					// The configured capture quality is clamped to the range 0..5; for example 7
 					// becomes 5 and -1 becomes 0.
-					return System.Math.Max(0, System.Math.Min(5, (int)settings.ReplayCaptureQuality));
+					return System.Math.Max(0, System.Math.Min(5, settings.ReplayCaptureQuality));
 
 				case TriangulationFrameCacheMode.Replay:
 					// Replay draws from captured frames, so no new triangulation is needed and
