@@ -6,7 +6,7 @@ namespace MeldeRix
         /// Reads the operation, move and tool at the position; the move data gives the move's
         /// kind and, with a tool, the tool and wire positions.
         /// </summary>
-        private void InitalizeInternalData()
+        private void InitializeInternalData()
         {
             operation = dataProvider.VerifyOperations[simulationPosition.OperationIndex];
             move = operation[simulationPosition.MoveIndex];

@@ -196,7 +196,7 @@ namespace MeldeRix
         {
             this.dataProvider = dataProvider;
             this.simulationPosition = simulationPosition;
-            InitalizeInternalData();
+            InitializeInternalData();
         }
 
         private static string SerializePairList(List<Pair<string, float>> pairs)
@@ -226,7 +226,6 @@ namespace MeldeRix
                 // left out.
                 if (info.GetIndexParameters().Length > 0)
                 {
-                    // Indexed info here
                     continue;
                 }
 
@@ -243,8 +242,7 @@ namespace MeldeRix
                     valstr = "null";
                 else
                 {
-                    System.Type t = typeof(List<Pair<string, float>>);
-                    if (info.PropertyType == t)
+                    if (info.PropertyType == typeof(List<Pair<string, float>>))
                         valstr = SerializePairList(value as List<Pair<string, float>>);
                     else
                         valstr = value.ToString();
