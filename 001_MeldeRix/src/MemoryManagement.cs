@@ -10,9 +10,8 @@ namespace MeldeRix
         public static void BeginFullGarbageCollection()
         {
             DebugWin.WriteLine("Registered Cleanup");
-            Action HandleFullGarbageCollection = (FullGarbageCollection);
             // Only queues the job; call Wait to block until the queue has finished all jobs.
-            queue.EnqueueItem(HandleFullGarbageCollection);
+            queue.EnqueueItem(FullGarbageCollection);
         }
 
         public static void Wait()
@@ -41,8 +40,7 @@ namespace MeldeRix
             }
             else
             {
-                string newLine = Environment.NewLine;
-                DebugWin.WriteLine("Memory leak detected: Still referenced objects: " + newLine + leakedObjects);
+                DebugWin.WriteLine("Memory leak detected: Still referenced objects: " + Environment.NewLine + leakedObjects);
             }
         }
     }
