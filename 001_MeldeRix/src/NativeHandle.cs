@@ -7,20 +7,20 @@ namespace MeldeRix
 {
     public class NativeHandle : IDisposable
     {
-        private unsafe misc.NativeHandleBlock* p;
+        private unsafe misc.NativeHandleBlock* m_handleBlock;
 
         /// <summary>
-        /// Native teardown first, then the 16-byte block is freed; p is cleared afterwards so a
+        /// Native teardown first, then the 16-byte block is freed; m_handleBlock is cleared afterwards so a
         /// second call does nothing.
         /// </summary>
         private unsafe void Destroy()
         {
-            if (p != null)
+            if (m_handleBlock != null)
             {
-                global::Module1.DestroyHandleBlock(p);
-                global::Module1.delete((void*)p, 16UL);
+                global::Module1.DestroyHandleBlock(m_handleBlock);
+                global::Module1.delete(m_handleBlock, 16UL);
             }
-            p = null;
+            m_handleBlock = null;
         }
 
         // Returns raw pointer to the internal object.
@@ -28,13 +28,13 @@ namespace MeldeRix
         {
             get
             {
-                return p;
+                return m_handleBlock;
             }
-            // The value is handed to SetHandleBlock on the current block; p itself is not
+            // The value is handed to SetHandleBlock on the current block; m_handleBlock itself is not
             // replaced.
             set
             {
-                global::Module1.SetHandleBlock(p, value);
+                global::Module1.SetHandleBlock(m_handleBlock, value);
             }
         }
 
@@ -60,14 +60,14 @@ namespace MeldeRix
         [SpecialName]
         public unsafe NativeHandle op_Assign(misc.NativeHandleBlock* ptr)
         {
-            global::Module1.AssignHandleBlock(p, ptr);
+            global::Module1.AssignHandleBlock(m_handleBlock, ptr);
             return this;
         }
 
         // Checks if the internal pointer has been set.
         public unsafe bool IsNull()
         {
-            return p == null || *((long*)p) == 0L;
+            return m_handleBlock == null || *((long*)m_handleBlock) == 0L;
         }
     }
 }
