@@ -204,11 +204,11 @@ namespace MeldeRix
             }
         }
 
-        private void TryCreatePointsRenderer(int firstIndex, int lastIndex, IToolpathPointCreator lineCreator)
+        private void TryCreatePointsRenderer(int firstIndex, int lastIndex, IToolpathPointCreator pointCreator)
         {
-            if (lineCreator != null)
+            if (pointCreator != null)
             {
-                var task = lineCreator.GetPointsAsync(OperationIndex, firstIndex, lastIndex);
+                var task = pointCreator.GetPointsAsync(OperationIndex, firstIndex, lastIndex);
                 if (Await(task))
                 {
                     ToolpathSliceRenderer slice = new ToolpathSlicePointsRenderer(this, task.Result, firstIndex, lastIndex);
@@ -232,7 +232,7 @@ namespace MeldeRix
                 {
                     // Pairs each position with its orientation by index; a move missing either
                     // value gets an empty entry so indices stay aligned with the move range.
-                    var vectors = ReadOnlyList.Zip(taskPoints.Result, taskOrientations.Result, (int idx, Optional<Vectorf> p, Optional<Vectorf> o) => p.HasValue && o.HasValue ? new Optional<(Vectorf, Vectorf)>((p.Value, o.Value)) : Optional<(Vectorf, Vectorf)>.Empty);
+                    var vectors = ReadOnlyList.Zip(taskPoints.Result, taskOrientations.Result, (idx, position, orientation) => position.HasValue && orientation.HasValue ? new Optional<(Vectorf, Vectorf)>((position.Value, orientation.Value)) : Optional<(Vectorf, Vectorf)>.Empty);
                     ToolpathSliceRenderer vecSlice = new ToolpathSliceToolVectorRenderer(this, vectors, firstIndex, lastIndex);
                     using (Lock l = new Lock(m_slicesLock))
                     {
