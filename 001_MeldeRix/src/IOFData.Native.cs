@@ -5,7 +5,7 @@ namespace MeldeRix
         /// <summary>
         /// Releases the native part of the data; this class holds none, so nothing is done.
         /// </summary>
-        private void argb()
+        private void ReleaseNativeResources()
         {
         }
     }

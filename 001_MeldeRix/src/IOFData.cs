@@ -103,7 +103,7 @@ namespace MeldeRix
 
         private void DisposeManaged()
         {
-            this.argb();
+            this.ReleaseNativeResources();
         }
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
@@ -111,7 +111,7 @@ namespace MeldeRix
             if (!disposing)
             {
                 // No managed work on this path: other managed objects may already be finalized.
-                this.argb();
+                this.ReleaseNativeResources();
                 return;
             }
             this.DisposeManaged();
@@ -119,8 +119,8 @@ namespace MeldeRix
 
         public void Dispose()
         {
-            // Suppressing finalization after Dispose(true) keeps a finalizer from running argb() a
-            // second time.
+            // Suppressing finalization after Dispose(true) keeps a finalizer from running
+            // ReleaseNativeResources() a second time.
             this.Dispose(true);
             GC.SuppressFinalize(this);
         }
