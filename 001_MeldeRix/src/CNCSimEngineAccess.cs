@@ -82,9 +82,9 @@ namespace MeldeRix
                 m_smartMeasureAccess?.Dispose();
                 m_smartMeasureAccess = null;
             }
-            foreach (var tpc in m_toolpathComponents.Values)
+            foreach (var toolpathComponent in m_toolpathComponents.Values)
             {
-                tpc?.Dispose();
+                toolpathComponent?.Dispose();
             }
             foreach (BackPlotter backPlotterComponent in m_backplotters.Values)
             {
@@ -94,9 +94,9 @@ namespace MeldeRix
             // lock do not walk it while it is being emptied.
             lock (m_nodesLock)
             {
-                foreach (RenderableNode component in m_renderableNodes)
+                foreach (RenderableNode node in m_renderableNodes)
                 {
-                    component?.Dispose();
+                    node?.Dispose();
                 }
                 m_renderableNodes.Clear();
             }
@@ -141,10 +141,10 @@ namespace MeldeRix
 
         protected override TransformationMatrixManaged GetStockFocusTransform(string stockId)
         {
-            var t = GetStockTransform(stockId);
+            var stockTransform = GetStockTransform(stockId);
             // The focus transform is the inverse of the stock transform; a missing stock transform
             // gives null.
-            return t != null ? t.Inverted() : null;
+            return stockTransform != null ? stockTransform.Inverted() : null;
         }
 
         [HandleProcessCorruptedStateExceptions()]
