@@ -94,7 +94,7 @@ namespace MeldeRix
                 ) == SimulationConditions.Collision
             )
             {
-                returnValue |= (simulationStepResult.IsInCollision)
+                returnValue |= simulationStepResult.IsInCollision
                     ? SimulationConditions.Collision
                     : SimulationConditions.None
                     ;
@@ -224,7 +224,7 @@ namespace MeldeRix
             if ((m_simulationConditions & SimulationConditions.XValueMatch)
                 == SimulationConditions.XValueMatch && toolTipPositionXChanged)
             {
-                if ((Math.Abs(simulationStepResult.ToolTipPosition.Value.X - (float)m_xValue))
+                if (Math.Abs(simulationStepResult.ToolTipPosition.Value.X - (float)m_xValue)
                     <= epsilon)
                 {
                     returnValue |= SimulationConditions.XValueMatch;
@@ -234,7 +234,7 @@ namespace MeldeRix
             if ((m_simulationConditions & SimulationConditions.YValueMatch)
                 == SimulationConditions.YValueMatch && toolTipPositionYChanged)
             {
-                if ((Math.Abs(simulationStepResult.ToolTipPosition.Value.Y - (float)m_yValue))
+                if (Math.Abs(simulationStepResult.ToolTipPosition.Value.Y - (float)m_yValue)
                     <= epsilon)
                 {
                     returnValue |= SimulationConditions.YValueMatch;
@@ -244,7 +244,7 @@ namespace MeldeRix
             if ((m_simulationConditions & SimulationConditions.ZValueMatch)
                 == SimulationConditions.ZValueMatch && toolTipPositionZChanged)
             {
-                if ((Math.Abs(simulationStepResult.ToolTipPosition.Value.Z - (float)m_zValue))
+                if (Math.Abs(simulationStepResult.ToolTipPosition.Value.Z - (float)m_zValue)
                     <= epsilon)
                 {
                     returnValue |= SimulationConditions.ZValueMatch;
@@ -261,7 +261,7 @@ namespace MeldeRix
 
                 // Also fires when the tip lands within epsilon of the target, as well as when
                 // XexceedsY reports a crossing from the previous position.
-                if (((Math.Abs(xValue - (float)cmpValue)) <= epsilon)
+                if ((Math.Abs(xValue - (float)cmpValue) <= epsilon)
                     || global::Module1.XexceedsY(xValue, previousXValue, (float)cmpValue, epsilon)
                 )
                 {
@@ -277,7 +277,7 @@ namespace MeldeRix
                 var previousYValue = simulationStepResult.PreviousToolTipPosition.Value.Y;
                 var cmpValue = m_yValue;
 
-                if (((Math.Abs(yValue - (float)cmpValue)) <= epsilon)
+                if ((Math.Abs(yValue - (float)cmpValue) <= epsilon)
                     || global::Module1.XexceedsY(yValue, previousYValue, (float)cmpValue, epsilon)
                 )
                 {
@@ -293,7 +293,7 @@ namespace MeldeRix
                 var previousZValue = simulationStepResult.PreviousToolTipPosition.Value.Z;
                 var cmpValue = m_zValue;
 
-                if (((Math.Abs(zValue - (float)cmpValue)) <= epsilon)
+                if ((Math.Abs(zValue - (float)cmpValue) <= epsilon)
                     || global::Module1.XexceedsY(zValue, previousZValue, (float)cmpValue, epsilon)
                 )
                 {
