@@ -51,9 +51,7 @@ namespace MeldeRix
 
         private void DrawSectionPlane(PickableSectionPlane pickingIdentifier, float size)
         {
-            // Only vectorf5 and vectorf6 start as null; the others are assigned on every path that
-            // uses them.
-            Vectorf vectorf, vectorf2, vectorf3, vectorf4, vectorf5, vectorf6 = null;
+            Vectorf normal, firstAxis, secondAxis, planePoint;
 
             // Half the size, because the corners are placed at plus or minus this distance from
             // the plane point along both in-plane axes, e.g. size 100 gives a 100 by 100 quad.
@@ -62,50 +60,37 @@ namespace MeldeRix
             // A missing or disabled definition draws nothing and leaves GL state untouched.
             if (sectionPlaneDefinition != null && sectionPlaneDefinition.Enabled)
             {
-                vectorf = sectionPlaneDefinition.NormalDirection.Normalized();
-                vectorf5 = new Vectorf(0f, 0f, 0f);
-                vectorf6 = new Vectorf(0f, 0f, 0f);
+                normal = sectionPlaneDefinition.NormalDirection.Normalized();
                 // Cosine of the angle between the plane normal and Z; near 1 in magnitude means
                 // the normal is almost parallel to Z.
-                float num = vectorf * Vectorf.UnitZ;
+                float cosToZ = normal * Vectorf.UnitZ;
                 // Crossing a normal with a nearly parallel axis gives a near-zero vector that
                 // cannot be normalized, so X is used instead when the normal lies within about 0.8
                 // degrees of Z.
-                if (1.0 - Math.Abs((double)num) < 1E-04f)
+                if (1.0 - Math.Abs(cosToZ) < 1E-04f)
                 {
-                    vectorf6 = (vectorf % Vectorf.UnitX).Normalized();
+                    firstAxis = (normal % Vectorf.UnitX).Normalized();
                 }
                 else
                 {
-                    vectorf6 = (vectorf % Vectorf.UnitZ).Normalized();
+                    firstAxis = (normal % Vectorf.UnitZ).Normalized();
                 }
-                // Second in-plane axis; it is already unit length because vectorf and vectorf6 are
+                // Second in-plane axis; it is already unit length because normal and firstAxis are
                 // unit length and perpendicular.
-                vectorf5 = vectorf % vectorf6;
+                secondAxis = normal % firstAxis;
                 //translate plane with shift
-                Vectorf shiftVector = vectorf * sectionPlaneDefinition.Shift;
+                Vectorf shiftVector = normal * sectionPlaneDefinition.Shift;
                 //find point on plane
-                vectorf4 = null;
-                // Writes the point on the plane, moved along the normal by Shift, into vectorf4;
+                // Writes the point on the plane, moved along the normal by Shift, into planePoint;
                 // all four corners are offset from it.
-                MeldeRix.Util.MathUtil.pbase_Plane(new Vectorf(), vectorf, shiftVector, out vectorf4);
+                MeldeRix.Util.MathUtil.pbase_Plane(new Vectorf(), normal, shiftVector, out planePoint);
                 //define face plane
-                float num2 = -size;
-                // The four corners are at (-,-), (+,-), (+,+), (-,+) along (vectorf6, vectorf5),
+                // The four corners are at (-,-), (+,-), (+,+), (-,+) along (firstAxis, secondAxis),
                 // so they run round the quad in order.
-                Vectorf vectorf7 = vectorf5 * num2;
-                vectorf2 = (vectorf6 * num2 + vectorf7 + vectorf4);
-                Vectorf o = vectorf4;
-                Vectorf vectorf8 = vectorf5 * num2;
-                Vectorf vectorf11 = (vectorf6 * size + vectorf8 + o);
-                Vectorf o2 = vectorf4;
-                Vectorf vectorf9 = vectorf5 * size;
-                vectorf3 = (vectorf6 * size + vectorf9 + o2);
-                Vectorf o3 = vectorf4;
-                Vectorf vectorf10 = vectorf5 * size;
-                // vectorf5 is reused here as the fourth corner; the in-plane axis is not needed
-                // after this line.
-                vectorf5 = (vectorf6 * num2 + vectorf10 + o3);
+                Vectorf corner1 = firstAxis * -size + secondAxis * -size + planePoint;
+                Vectorf corner2 = firstAxis * size + secondAxis * -size + planePoint;
+                Vectorf corner3 = firstAxis * size + secondAxis * size + planePoint;
+                Vectorf corner4 = firstAxis * -size + secondAxis * size + planePoint;
 
                 // Saves all attribute groups so the lighting, culling, blend and depth-mask
                 // changes below are undone by glPopAttrib.
@@ -127,22 +112,22 @@ namespace MeldeRix
                 }
 
                 global::Module1.glBegin(7u);
-                global::Module1.glNormal3f(vectorf.X, vectorf.Y, vectorf.Z);
-                global::Module1.glVertex3f(vectorf2.X, vectorf2.Y, vectorf2.Z);
-                global::Module1.glVertex3f(vectorf11.X, vectorf11.Y, vectorf11.Z);
-                global::Module1.glVertex3f(vectorf3.X, vectorf3.Y, vectorf3.Z);
-                global::Module1.glVertex3f(vectorf5.X, vectorf5.Y, vectorf5.Z);
+                global::Module1.glNormal3f(normal.X, normal.Y, normal.Z);
+                global::Module1.glVertex3f(corner1.X, corner1.Y, corner1.Z);
+                global::Module1.glVertex3f(corner2.X, corner2.Y, corner2.Z);
+                global::Module1.glVertex3f(corner3.X, corner3.Y, corner3.Z);
+                global::Module1.glVertex3f(corner4.X, corner4.Y, corner4.Z);
                 global::Module1.glEnd();
                 global::Module1.glDisable(3042u);
                 //draw outline
                 global::Module1.glLineWidth(SimulationParameters.GetLineWidthScale());
                 // The outline repeats the first corner to close the loop.
                 global::Module1.glBegin(3u);
-                global::Module1.glVertex3f(vectorf2.X, vectorf2.Y, vectorf2.Z);
-                global::Module1.glVertex3f(vectorf11.X, vectorf11.Y, vectorf11.Z);
-                global::Module1.glVertex3f(vectorf3.X, vectorf3.Y, vectorf3.Z);
-                global::Module1.glVertex3f(vectorf5.X, vectorf5.Y, vectorf5.Z);
-                global::Module1.glVertex3f(vectorf2.X, vectorf2.Y, vectorf2.Z);
+                global::Module1.glVertex3f(corner1.X, corner1.Y, corner1.Z);
+                global::Module1.glVertex3f(corner2.X, corner2.Y, corner2.Z);
+                global::Module1.glVertex3f(corner3.X, corner3.Y, corner3.Z);
+                global::Module1.glVertex3f(corner4.X, corner4.Y, corner4.Z);
+                global::Module1.glVertex3f(corner1.X, corner1.Y, corner1.Z);
                 global::Module1.glEnd();
                 global::Module1.glPopAttrib();
             }
@@ -166,10 +151,8 @@ namespace MeldeRix
                     m_sectionPlanePickObjects[current.Key] = pair;
                 }
                 Pair<SectionPlaneDefinition, SectionPlaneDefinition> sectionPlanes = SimulationParameters.GetSectionPlanes(current.Key);
-                SectionPlaneDefinition first = sectionPlanes.First;
-                m_sectionPlanePickObjects[current.Key].First.Definition = first;
-                SectionPlaneDefinition second = sectionPlanes.Second;
-                m_sectionPlanePickObjects[current.Key].Second.Definition = second;
+                m_sectionPlanePickObjects[current.Key].First.Definition = sectionPlanes.First;
+                m_sectionPlanePickObjects[current.Key].Second.Definition = sectionPlanes.Second;
 
                 // A size is measured only once per non-empty stock and dropped when the stock
                 // becomes empty, so it is measured again after the stock is refilled.
