@@ -26,8 +26,7 @@ namespace MeldeRix
 
         public SimStreamException(string message, IEnumerable<string> messageStack) : base(message)
         {
-            var message1 = Message;
-            DebugWin.WriteLine("SimStreamException: " + message1);
+            DebugWin.WriteLine("SimStreamException: " + Message);
             // Copies the given sequence, so later changes to the caller's collection are not seen
             // here.
             stackMessages = new List<string>(messageStack);
@@ -35,16 +34,14 @@ namespace MeldeRix
 
         public SimStreamException(string message, Exception inner) : base(message, inner)
         {
-            var message1 = Message;
-            DebugWin.WriteLine("SimStreamException: " + message1);
+            DebugWin.WriteLine("SimStreamException: " + Message);
             // An empty list rather than null, so StackMessages can always be read.
             stackMessages = new List<string>();
         }
 
         public SimStreamException(string message) : base(message)
         {
-            var message1 = Message;
-            DebugWin.WriteLine("SimStreamException: " + message1);
+            DebugWin.WriteLine("SimStreamException: " + Message);
             stackMessages = new List<string>();
         }
     }
@@ -57,14 +54,14 @@ namespace MeldeRix
     {
         private SimStreamExceptionErrorCode code;
 
-        public SimStreamExceptionErrorCoded(SimStreamExceptionErrorCode code1, string message, Exception inner) : base(message, inner)
+        public SimStreamExceptionErrorCoded(SimStreamExceptionErrorCode errorCode, string message, Exception inner) : base(message, inner)
         {
-            code = code1;
+            code = errorCode;
         }
 
-        public SimStreamExceptionErrorCoded(SimStreamExceptionErrorCode code1, string message) : base(message)
+        public SimStreamExceptionErrorCoded(SimStreamExceptionErrorCode errorCode, string message) : base(message)
         {
-            code = code1;
+            code = errorCode;
         }
 
         public SimStreamExceptionErrorCode ErrorMessageCode
@@ -85,18 +82,18 @@ namespace MeldeRix
         public Vectord startVect;
         public Vectord endVect;
 
-        public SimStreamExceptionErrorCoded_INVALID_3D_ARC(Vectord center1, Vectord startVect1, Vectord endVect1, Exception inner) : base(SimStreamExceptionErrorCode.INVALID_3D_ARC, "", inner)
+        public SimStreamExceptionErrorCoded_INVALID_3D_ARC(Vectord arcCenter, Vectord arcStart, Vectord arcEnd, Exception inner) : base(SimStreamExceptionErrorCode.INVALID_3D_ARC, "", inner)
         {
-            center = center1;
-            startVect = startVect1;
-            endVect = endVect1;
+            center = arcCenter;
+            startVect = arcStart;
+            endVect = arcEnd;
         }
 
-        public SimStreamExceptionErrorCoded_INVALID_3D_ARC(Vectord center1, Vectord startVect1, Vectord endVect1) : base(SimStreamExceptionErrorCode.INVALID_3D_ARC, "")
+        public SimStreamExceptionErrorCoded_INVALID_3D_ARC(Vectord arcCenter, Vectord arcStart, Vectord arcEnd) : base(SimStreamExceptionErrorCode.INVALID_3D_ARC, "")
         {
-            center = center1;
-            startVect = startVect1;
-            endVect = endVect1;
+            center = arcCenter;
+            startVect = arcStart;
+            endVect = arcEnd;
         }
     }
 
