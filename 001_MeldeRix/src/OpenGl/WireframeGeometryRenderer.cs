@@ -55,8 +55,8 @@ namespace MeldeRix.OpenGl
             if (geometry != null)
             {
                 Kernel.glPushAttrib(0x000FFFFF);
-			    Kernel.glDisable((int)0x0B50);//GL_LIGHTING);
-			    Kernel.glDisable((int)0x0B57);//GL_COLOR_MATERIAL);
+			    Kernel.glDisable(0x0B50);//GL_LIGHTING);
+			    Kernel.glDisable(0x0B57);//GL_COLOR_MATERIAL);
 			    
 			    if (CanChangeState)
 			    {
@@ -64,15 +64,12 @@ namespace MeldeRix.OpenGl
 				    Kernel.glColor3ub(cl.R,cl.G,cl.B);
 			    }
 			    Kernel.BeginLineDrawing();
-                double width = paramAdapter.GetLineWidthScale();
-			    Kernel.glPointSize((float)((float)geometry.Width * width));
-			    width = paramAdapter.GetLineWidthScale();
-                Kernel.glLineWidth((float)((float)geometry.Width * width));
+			    Kernel.glPointSize(geometry.Width * paramAdapter.GetLineWidthScale());
+                Kernel.glLineWidth(geometry.Width * paramAdapter.GetLineWidthScale());
 			    
-			    int l = this.glList;
-			    if (l != 0)
+			    if (this.glList != 0)
 			    {
-				    Kernel.glCallList((uint)l);
+				    Kernel.glCallList((uint)this.glList);
 			    }
 			    else
 			    {
@@ -111,11 +108,9 @@ namespace MeldeRix.OpenGl
 
         protected override void InternalFreeResources()
         {
-            ref int glList = ref this.glList;
-            int l = glList;
-            if (l != 0)
+            if (glList != 0)
             {
-                Kernel.glDeleteLists((uint)l, 1);
+                Kernel.glDeleteLists((uint)glList, 1);
                 glList = 0;
             }
         }
