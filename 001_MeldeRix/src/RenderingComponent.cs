@@ -101,8 +101,7 @@ namespace MeldeRix
 
 		protected void RenderItem(RenderableItem item, List<RenderableItem> transparentItems)
 		{
-			SimulationPosition currentPosition = m_simulationPosition;
-			item.SimulationPosition = currentPosition;
+			item.SimulationPosition = m_simulationPosition;
 			switch (item.GetVisibility())
 			{
 				case ComponentVisibility.CV_SHOW:
