@@ -28,33 +28,32 @@ namespace MeldeRix
             // after that, geometries added later are not picked up.
             if (SimulationData.Geometries != null && SimulationData.VerifyOperations.IsComplete && SimulationData.Geometries.Count > 0 && !m_isInitialized)
             {
-                List<WireframeGeometry> list = new List<WireframeGeometry>();
-                foreach (WireframeGeometry current in SimulationData.Geometries)
+                List<WireframeGeometry> mergedGeometries = new List<WireframeGeometry>();
+                foreach (WireframeGeometry geometry in SimulationData.Geometries)
                 {
                     WireframeGeometry wireframeGeometry = null;
                     // Linear search, so polylines with the same colour and width share a single
                     // renderer.
-                    foreach (WireframeGeometry item in list)
+                    foreach (WireframeGeometry existing in mergedGeometries)
                     {
-                        if (current.Color == item.Color && current.Width == item.Width)
+                        if (geometry.Color == existing.Color && geometry.Width == existing.Width)
                         {
-                            wireframeGeometry = item;
+                            wireframeGeometry = existing;
                             break;
                         }
                     }
                     if (wireframeGeometry == null)
                     {
                         wireframeGeometry = new WireframeGeometry();
-                        System.Drawing.Color color = current.Color;
-                        wireframeGeometry.Color = color;
-                        wireframeGeometry.Width = current.Width;
-                        list.Add(wireframeGeometry);
+                        wireframeGeometry.Color = geometry.Color;
+                        wireframeGeometry.Width = geometry.Width;
+                        mergedGeometries.Add(wireframeGeometry);
                     }
-                    wireframeGeometry.AddRange(current.PolyLines);
+                    wireframeGeometry.AddRange(geometry.PolyLines);
                 }
-                foreach (WireframeGeometry item2 in list)
+                foreach (WireframeGeometry mergedGeometry in mergedGeometries)
                 {
-                    WireframeGeometryRenderer wireframeGeometryRenderer = new WireframeGeometryRenderer(item2, SimulationParameters);
+                    WireframeGeometryRenderer wireframeGeometryRenderer = new WireframeGeometryRenderer(mergedGeometry, SimulationParameters);
                     // Each renderer is registered with the broadcaster before it is drawn.
                     MainRendering.Broadcaster.Register(wireframeGeometryRenderer);
                     m_renderers.Add(wireframeGeometryRenderer);
@@ -66,9 +65,9 @@ namespace MeldeRix
             if (SimulationParameters.GetShowWireframeGeometries() && m_renderers.Count > 0)
             {
                 global::Module1.glPushMatrix();
-                foreach (WireframeGeometryRenderer current2 in m_renderers)
+                foreach (WireframeGeometryRenderer renderer in m_renderers)
                 {
-                    MainRendering.RenderMeshRenderer(current2, current2, false);
+                    MainRendering.RenderMeshRenderer(renderer, renderer, false);
                 }
                 global::Module1.glPopMatrix();
             }
@@ -76,9 +75,9 @@ namespace MeldeRix
 
         public override void FreeResources()
         {
-            foreach (WireframeGeometryRenderer current in m_renderers)
+            foreach (WireframeGeometryRenderer renderer in m_renderers)
             {
-                current.FreeResources();
+                renderer.FreeResources();
             }
         }
     }
