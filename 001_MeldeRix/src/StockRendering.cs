@@ -31,20 +31,19 @@ namespace MeldeRix
         /// </summary>
         public override void Draw(List<RenderableItem> transparentItems)
         {
-            RenderableItem renderableItem = null;
-            foreach (LatheComponents current in m_verify.AllComponents)
+            RenderableItem renderableItem;
+            foreach (LatheComponents component in m_verify.AllComponents)
             {
-                WelrivikVerification welrivikVerification = m_verify[current];
+                WelrivikVerification welrivikVerification = m_verify[component];
                 if (welrivikVerification != null)
                 {
-                    renderableItem = null;
-                    if (!m_renderableItems.TryGetValue(current, out renderableItem))
+                    if (!m_renderableItems.TryGetValue(component, out renderableItem))
                     {
                         // Assumes the stock under this id is a VerificationSimulationStock; any
                         // other type throws here.
-                        IVerifyLabelHandler labelHandler = ((VerificationSimulationStock)m_simulation.Stocks[(int)current]).LabelHandler;
-                        renderableItem = RenderableItemFactory.CreateRenderableVerifer(MainRendering, welrivikVerification, current, labelHandler);
-                        m_renderableItems.Add(current, renderableItem);
+                        IVerifyLabelHandler labelHandler = ((VerificationSimulationStock)m_simulation.Stocks[(int)component]).LabelHandler;
+                        renderableItem = RenderableItemFactory.CreateRenderableVerifer(MainRendering, welrivikVerification, component, labelHandler);
+                        m_renderableItems.Add(component, renderableItem);
                         m_abstractRenderers.Add(welrivikVerification.myAbstractRenderer);
                     }
                     RenderItem(renderableItem, transparentItems);
