@@ -23,7 +23,6 @@ namespace MeldeRix
         /// </summary>
         public override ComponentVisibility GetVisibility()
         {
-            KinematicNode node = this.node;
             if (node.IsStock)
                 return rendering.m_paramAdapter.GetInitialStockVis();
             else if (node.IsWorkpiece)
@@ -35,8 +34,7 @@ namespace MeldeRix
                 {
                     if (SimulationPosition != null)
                     {
-                        SimulationPosition position = this.SimulationPosition;
-                        VerifyMove move = VerifyMoveUtil.GetMove(dataProvider.VerifyOperations, position);
+                        VerifyMove move = VerifyMoveUtil.GetMove(dataProvider.VerifyOperations, SimulationPosition);
                         if (!move.UseCenterPoint)
                             return ComponentVisibility.CV_HIDE;
                     }
@@ -54,7 +52,6 @@ namespace MeldeRix
         /// </summary>
         protected override float GetAlpha()
         {
-            KinematicNode node = this.node;
             if (node.IsStock)
                 return rendering.m_paramAdapter.GetInitialStockAlpha();
             else if (node.IsWorkpiece)
@@ -72,11 +69,9 @@ namespace MeldeRix
         {
             if (rendering.m_paramAdapter.ShouldUseReceivedColors())
             {
-                DisplayInfo displayInfo = dataProvider.RenderingProperties.GetDisplayInfo(this.node.comp);
-                return displayInfo.Color;
+                return dataProvider.RenderingProperties.GetDisplayInfo(this.node.comp).Color;
             }
 
-            KinematicNode node = this.node;
             if (node.IsStock)
                 return rendering.m_paramAdapter.GetInitialStockColor();
             else if (node.IsWorkpiece)

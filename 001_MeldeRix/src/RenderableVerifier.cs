@@ -10,7 +10,7 @@ namespace MeldeRix
     /// </summary>
     public class RenderableVerifier : RenderableItem
     {
-        private LatheComponents aStockComponent;
+        private LatheComponents m_stockComponent;
         private Vectorf centerPoint;
         //the actual verifier
         private WelrivikVerification verifier;
@@ -23,7 +23,7 @@ namespace MeldeRix
             : base(rendering)
         {
             this.verifier = verifier;
-            aStockComponent = stockComponent;
+            m_stockComponent = stockComponent;
             m_labelHandler = labelHandler;
         }
 
@@ -54,9 +54,7 @@ namespace MeldeRix
                 return ManagedConverters.Cast(dataProvider.DefaultStockPosition);
             else
             {
-                SimulationPosition position = this.SimulationPosition;
-                VerifyMove move = VerifyMoveUtil.GetMove(dataProvider.VerifyOperations, position);
-                return move.MachinePosition[aStockComponent];
+                return VerifyMoveUtil.GetMove(dataProvider.VerifyOperations, SimulationPosition).MachinePosition[m_stockComponent];
             }
         } // GetPosition
 
@@ -80,7 +78,7 @@ namespace MeldeRix
             KinematicNode node = null;
             foreach (KinematicNode n in dataProvider.Kinematics.Items)
             {
-                if (n.IsStock && n.comp == aStockComponent)
+                if (n.IsStock && n.comp == m_stockComponent)
                 {
                     node = n;
                     break;
