@@ -23,7 +23,7 @@ namespace MeldeRix
             if (ppArc != null)
             {
                 global::Module1.DestroyArc(ppArc);
-                global::Module1.delete((void*)ppArc, 16UL);
+                global::Module1.delete(ppArc, 16UL);
             }
             ppArc = null;
         }

@@ -27,7 +27,7 @@ namespace MeldeRix
                 return;
             // Takes off the same 28 that is passed to delete.
             totalMemory -= 28;
-            Module1.delete((void*)pf, 28);
+            Module1.delete(pf, 28);
         }
 
         internal unsafe FrameData* GetMWFrame()
@@ -36,10 +36,10 @@ namespace MeldeRix
         }
 
         [HandleProcessCorruptedStateExceptions()]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Both paths release the native frame.
-            if (A_0)
+            if (disposing)
             {
                 ReleaseFrame();
             }

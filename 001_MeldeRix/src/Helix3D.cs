@@ -24,7 +24,7 @@ namespace MeldeRix
             if (ppHelix != null)
             {
                 global::Module1.DestroyHelix(ppHelix);
-                global::Module1.delete((void*)ppHelix, 16UL);
+                global::Module1.delete(ppHelix, 16UL);
             }
             ppHelix = null;
         }

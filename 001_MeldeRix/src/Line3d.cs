@@ -22,7 +22,7 @@ namespace MeldeRix
             if (ppLine != null)
             {
                 global::Module1.DestroyLine(ppLine);
-                global::Module1.delete((void*)ppLine, 16UL);
+                global::Module1.delete(ppLine, 16UL);
             }
             ppLine = null;
         }
