@@ -99,16 +99,16 @@ namespace MeldeRix
         /// </summary>
         Boolean IsTheFirstAxisChangeInCurrentOperation(int moveIndexInOperation, int segmentIndexInMove)
         {
-            return (moveIndexInOperation <= 0 && segmentIndexInMove <= 0);
+            return moveIndexInOperation <= 0 && segmentIndexInMove <= 0;
         }
 
         /// <summary>
         /// Clears only the tool names and keeps positions and computed lengths, so the next
         /// comparison sees every tool as new.
         /// </summary>
-        void ResetToolNames(Dictionary<int, RelevantMovementValues> relevantAxisvalues)
+        void ResetToolNames(Dictionary<int, RelevantMovementValues> relevantAxisValues)
         {
-            foreach (KeyValuePair<int, RelevantMovementValues> item in relevantAxisvalues)
+            foreach (KeyValuePair<int, RelevantMovementValues> item in relevantAxisValues)
             {
                 item.Value.ToolName = null;
             }
