@@ -52,8 +52,7 @@ namespace MeldeRix
         {
             if (m_simulation.CurrentPosition != null)
             {
-                SimulationPosition currentPosition = m_simulation.CurrentPosition;
-                foreach (KeyValuePair<LatheComponents, TransformationMatrixManaged> item in VerifyMoveUtil.GetMove(SimulationData.VerifyOperations, currentPosition).MachinePosition)
+                foreach (KeyValuePair<LatheComponents, TransformationMatrixManaged> item in VerifyMoveUtil.GetMove(SimulationData.VerifyOperations, m_simulation.CurrentPosition).MachinePosition)
                 {
                     if (stockId == null || stockId.Equals(Enum.GetName(typeof(LatheComponents), item.Key)))
                     {
@@ -71,9 +70,7 @@ namespace MeldeRix
         {
             if (SimulationPosition != null)
             {
-                SimulationPosition currentPosition = m_simulation.CurrentPosition;
-
-                TransformationMatrixManaged toolMatrix = VerifyMoveUtil.GetMove(SimulationData.VerifyOperations, currentPosition).GetToolMatrix();
+                TransformationMatrixManaged toolMatrix = VerifyMoveUtil.GetMove(SimulationData.VerifyOperations, m_simulation.CurrentPosition).GetToolMatrix();
                 // The WCS times the inverse of the tool matrix gives a view focused on the tool.
                 return ManagedConverters.Cast(SimulationData.Wcs) * toolMatrix.Inverted();
             }

@@ -89,14 +89,14 @@ namespace MeldeRix
 
         private Matrix4 GetViewMatrix()
         {
-            Matrix4 viewMatrix = new Matrix4();
+            Matrix4 viewMatrix;
             GL.GetFloat(GetPName.ModelviewMatrix, out viewMatrix);
             return viewMatrix;
         }
 
         Matrix4 GetProjectionMatrix()
         {
-            Matrix4 projectionMatrix = new Matrix4();
+            Matrix4 projectionMatrix;
             GL.GetFloat(GetPName.ProjectionMatrix, out projectionMatrix);
             return projectionMatrix;
         }
