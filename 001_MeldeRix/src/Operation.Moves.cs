@@ -8,7 +8,7 @@ namespace MeldeRix
     {
         public Operation()
         {
-            m_list = new List<MoveT>();
+            m_moves = new List<MoveT>();
         }
 
         public OperationInfo OperationInfo { get { return m_operationInfo; } set { m_operationInfo = value; } }
@@ -17,22 +17,22 @@ namespace MeldeRix
 
         public Optional<ToolChangeInfo> ToolChange { get { return m_toolChangeInfo; } set { m_toolChangeInfo = value; } }
 
-        public int Count { get { return m_list.Count; } }
+        public int Count { get { return m_moves.Count; } }
 
-        public MoveT this[int index] { get { return m_list[index]; } }
+        public MoveT this[int index] { get { return m_moves[index]; } }
 
         /// <summary>
         /// Appends a move and raises MoveAdded.
         /// </summary>
         public void Add(MoveT move)
         {
-            m_list.Add(move);
+            m_moves.Add(move);
             OnMoveAdded(this, EventArgs.Empty);
         }
 
         public IEnumerator<MoveT> GetEnumerator()
         {
-            return m_list.GetEnumerator();
+            return m_moves.GetEnumerator();
         }
     }
 

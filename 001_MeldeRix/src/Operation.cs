@@ -14,7 +14,7 @@ namespace MeldeRix
         private int m_numMovesBefore;
 
         private EventHandler m_moveAdded;
-        private List<MoveT> m_list;
+        private List<MoveT> m_moves;
         private OperationInfo m_operationInfo;
         private Optional<ToolWithMetaData> m_tool;
         private Optional<ToolChangeInfo> m_toolChangeInfo;
