@@ -35,9 +35,9 @@ namespace MeldeRix
         {
             get
             {
-                List<BackPlotter> list = new List<BackPlotter>(1);
-                list.Add(m_backplotter);
-                return list;
+                List<BackPlotter> backPlotters = new List<BackPlotter>(1);
+                backPlotters.Add(m_backplotter);
+                return backPlotters;
             }
         }
         protected override BoundingBoxf GetSimulationBoundingBox(SimulationBoundingBoxType bboxType)
