@@ -30,7 +30,7 @@ public class AutoCriticalSectionTry : global::System.IDisposable {
         if (m_acquiredLock)
           m_section.Leave();
       } finally {
-        ((global::System.IDisposable)m_native).Dispose();
+        m_native.Dispose();
       }
     }
   }

@@ -17,7 +17,7 @@ namespace MeldeRix
             if(m_geometry != null)
             {
                 global::Module1.DestroyGeometry(m_geometry);
-                global::Module1.delete((void*)m_geometry, 16UL);
+                global::Module1.delete(m_geometry, 16UL);
             }
             m_geometry = null;
         }

@@ -24,7 +24,7 @@ public class MachineLabelRefPoint : IDisposable
 		// The node is disposed only on explicit disposal. The disposing false path does nothing.
 		if (disposing)
 		{
-			((IDisposable)m_node).Dispose();
+			m_node.Dispose();
 		}
 	}
 

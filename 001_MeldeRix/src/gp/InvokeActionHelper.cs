@@ -21,7 +21,7 @@ internal class InvokeActionHelper : IDisposable
 		// nothing.
 		if (disposing)
 		{
-			((IDisposable)m_nativeAction).Dispose();
+			m_nativeAction.Dispose();
 		}
 	}
 
