@@ -15,9 +15,9 @@ namespace MeldeRix
         /// </summary>
         void DisposeCollisionMeshes()
         {
-            foreach (int unvAssemblyId in CollisionMeshes.Keys)
+            foreach (int assemblyId in CollisionMeshes.Keys)
             {
-                this.verifier.RemoveCollisionMesh(unvAssemblyId);
+                this.verifier.RemoveCollisionMesh(assemblyId);
             }
         }
 

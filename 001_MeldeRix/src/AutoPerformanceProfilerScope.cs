@@ -21,10 +21,10 @@ namespace MeldeRix
 		private void LeaveScopeOnDispose() => m_scope.Leave();
 
 		[HandleProcessCorruptedStateExceptions]
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// Either branch leaves the section, so disposal and finalization end it the same way.
-			if (A_0)
+			if (disposing)
 			{
 				LeaveScopeOnDispose();
 			}
