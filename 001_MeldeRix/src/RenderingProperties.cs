@@ -40,11 +40,11 @@ namespace MeldeRix
 
         public DisplayInfo GetDisplayInfo(LatheComponents comp)
         {
-            DisplayInfo di = new DisplayInfo();
+            DisplayInfo displayInfo;
             // A component with no entry yields a default DisplayInfo, whose Color is the empty
             // System.Drawing.Color, rather than throwing.
-            renderingData.TryGetValue(comp, out di);
-            return di;
+            renderingData.TryGetValue(comp, out displayInfo);
+            return displayInfo;
         }
     }
 }

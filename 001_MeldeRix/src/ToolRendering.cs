@@ -19,14 +19,11 @@ namespace MeldeRix
             // tool.
             if (SimulationPosition != null)
             {
-                VerifyOperation item = SimulationData.VerifyOperations[SimulationPosition.OperationIndex];
-                Optional<ToolWithMetaData> tool = item.Tool;
+                VerifyOperation operation = SimulationData.VerifyOperations[SimulationPosition.OperationIndex];
+                Optional<ToolWithMetaData> tool = operation.Tool;
                 if (tool.HasValue)
                 {
-                    Optional<ToolWithMetaData> tool2 = item.Tool;
-                    IRendering mainRendering = MainRendering;
-                    RenderableItem items = RenderableItemFactory.CreateRenderableTool(tool2.Value, mainRendering);
-                    RenderItem(items, transparentItems);
+                    RenderItem(RenderableItemFactory.CreateRenderableTool(tool.Value, MainRendering), transparentItems);
                 }
             }
         }

@@ -29,7 +29,6 @@ namespace MeldeRix
 					MainRendering.Broadcaster.TriggerRedrawRequired();
 				}
 			}
-			return;
 		}
 
 		public override void FreeResources()
