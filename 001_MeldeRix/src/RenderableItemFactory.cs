@@ -10,7 +10,7 @@ namespace MeldeRix
             return new RenderableKinematicNode(rendering, node);
         }
 
-        public static RenderableItem CreateRenderableVerifer(IRendering rendering, WelrivikVerification verifier, LatheComponents stockComponent, IVerifyLabelHandler labelHandler)
+        public static RenderableItem CreateRenderableVerifier(IRendering rendering, WelrivikVerification verifier, LatheComponents stockComponent, IVerifyLabelHandler labelHandler)
         {
             return new RenderableVerifier(rendering, verifier, stockComponent, labelHandler);
         }

@@ -42,7 +42,7 @@ namespace MeldeRix
                         // Assumes the stock under this id is a VerificationSimulationStock; any
                         // other type throws here.
                         IVerifyLabelHandler labelHandler = ((VerificationSimulationStock)m_simulation.Stocks[(int)component]).LabelHandler;
-                        renderableItem = RenderableItemFactory.CreateRenderableVerifer(MainRendering, welrivikVerification, component, labelHandler);
+                        renderableItem = RenderableItemFactory.CreateRenderableVerifier(MainRendering, welrivikVerification, component, labelHandler);
                         m_renderableItems.Add(component, renderableItem);
                         m_abstractRenderers.Add(welrivikVerification.myAbstractRenderer);
                     }
