@@ -53,17 +53,17 @@ public abstract partial class MachineLabel : IMachineLabel, IDisposable
 			{
 				try
 				{
-					((IDisposable)m_connector).Dispose();
+					m_connector.Dispose();
 				}
 				finally
 				{
 					try
 					{
-						((IDisposable)m_table).Dispose();
+						m_table.Dispose();
 					}
 					finally
 					{
-						((IDisposable)m_pipelineAccess).Dispose();
+						m_pipelineAccess.Dispose();
 					}
 				}
 			}

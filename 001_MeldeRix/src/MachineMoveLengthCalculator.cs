@@ -77,7 +77,7 @@ namespace MeldeRix
                     }
                     finally
                     {
-                        ((IDisposable)m_engine).Dispose();
+                        m_engine.Dispose();
                     }
                 }
             }

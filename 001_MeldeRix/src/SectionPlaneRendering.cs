@@ -38,13 +38,13 @@ namespace MeldeRix
         public override void Draw(List<RenderableItem> transparentItems)
         {
             UpdatePickingObjects();
-            foreach (KeyValuePair<int, Pair<PickableSectionPlane, PickableSectionPlane>> current in m_sectionPlanePickObjects)
+            foreach (KeyValuePair<int, Pair<PickableSectionPlane, PickableSectionPlane>> stockPlanes in m_sectionPlanePickObjects)
             {
                 float size;
-                if (m_planeSizes.TryGetValue(current.Key, out size))
+                if (m_planeSizes.TryGetValue(stockPlanes.Key, out size))
                 {
-                    DrawSectionPlane(current.Value.First, size);
-                    DrawSectionPlane(current.Value.Second, size);
+                    DrawSectionPlane(stockPlanes.Value.First, size);
+                    DrawSectionPlane(stockPlanes.Value.Second, size);
                 }
             }
         }
@@ -139,24 +139,24 @@ namespace MeldeRix
         /// </summary>
         private void UpdatePickingObjects()
         {
-            foreach (KeyValuePair<int, Stock> current in m_simulation.Stocks)
+            foreach (KeyValuePair<int, Stock> stock in m_simulation.Stocks)
             {
-                if (!m_sectionPlanePickObjects.ContainsKey(current.Key))
+                if (!m_sectionPlanePickObjects.ContainsKey(stock.Key))
                 {
                     Pair<PickableSectionPlane, PickableSectionPlane> pair = new Pair<PickableSectionPlane, PickableSectionPlane>(new PickableSectionPlane(), new PickableSectionPlane());
-                    pair.First.StockId = current.Key;
+                    pair.First.StockId = stock.Key;
                     pair.First.IsPrimary = true;
-                    pair.Second.StockId = current.Key;
+                    pair.Second.StockId = stock.Key;
                     pair.Second.IsPrimary = false;
-                    m_sectionPlanePickObjects[current.Key] = pair;
+                    m_sectionPlanePickObjects[stock.Key] = pair;
                 }
-                Pair<SectionPlaneDefinition, SectionPlaneDefinition> sectionPlanes = SimulationParameters.GetSectionPlanes(current.Key);
-                m_sectionPlanePickObjects[current.Key].First.Definition = sectionPlanes.First;
-                m_sectionPlanePickObjects[current.Key].Second.Definition = sectionPlanes.Second;
+                Pair<SectionPlaneDefinition, SectionPlaneDefinition> sectionPlanes = SimulationParameters.GetSectionPlanes(stock.Key);
+                m_sectionPlanePickObjects[stock.Key].First.Definition = sectionPlanes.First;
+                m_sectionPlanePickObjects[stock.Key].Second.Definition = sectionPlanes.Second;
 
                 // A size is measured only once per non-empty stock and dropped when the stock
                 // becomes empty, so it is measured again after the stock is refilled.
-                if (!m_planeSizes.ContainsKey(current.Key) && !current.Value.IsEmpty)
+                if (!m_planeSizes.ContainsKey(stock.Key) && !stock.Value.IsEmpty)
                 {
                     Meshf mesh = null;
 
@@ -168,24 +168,24 @@ namespace MeldeRix
                         {
                             if (autoCriticalSectionTry.AcquiredLock())
                             {
-                                mesh = current.Value.GetMesh(0.0f);
+                                mesh = stock.Value.GetMesh(0.0f);
                             }
                         }
                     }
                     else
                     {
-                        mesh = SimulationData.Kinematics.Stocks[(LatheComponents)current.Key].Mesh;
+                        mesh = SimulationData.Kinematics.Stocks[(LatheComponents)stock.Key].Mesh;
                     }
 
                     // A null mesh leaves no size for this stock.
                     if (mesh != null)
                     {
-                        m_planeSizes[current.Key] = mesh.BoundingBox.Diagonal;
+                        m_planeSizes[stock.Key] = mesh.BoundingBox.Diagonal;
                     }
                 }
-                else if (m_planeSizes.ContainsKey(current.Key) && current.Value.IsEmpty)
+                else if (m_planeSizes.ContainsKey(stock.Key) && stock.Value.IsEmpty)
                 {
-                    m_planeSizes.Remove(current.Key);
+                    m_planeSizes.Remove(stock.Key);
                 }
             }
         }
